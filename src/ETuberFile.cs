@@ -1,0 +1,499 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Security;
+using System.Text;
+using System.Xml;
+using Dorbevel.Logger.Objects;
+
+namespace eTuber
+{
+  /// <summary>
+  /// Saves a measurement table with its inline schema to one XML file, adding the logger details as
+  /// root attributes and the statistics and events as child elements of the root; ReadFile reverses
+  /// this.
+  /// </summary>
+  public class ETuberFile
+  {
+    protected XmlNamespaceManager _manager;
+    private string _filePath = string.Empty;
+    protected string _namespacePrefix = string.Empty;
+    protected string _prefix = string.Empty;
+
+    /// <summary>
+    /// An empty namespacePrefix gives an empty _prefix, so element names are then written and
+    /// looked up without any prefix.
+    /// </summary>
+    public ETuberFile(string namespacePrefix, string filePath)
+    {
+      _namespacePrefix = namespacePrefix;
+      _prefix = (_namespacePrefix.Length > 0) ? _namespacePrefix + ':' : string.Empty;
+      
+      // create the XmlNameTable
+      var nameTable = new NameTable();
+
+      // create the XmlNamespaceManager
+      _manager = new XmlNamespaceManager(nameTable);
+      
+      // register the namespace
+      _manager.AddNamespace(_namespacePrefix, "http://www.dorbevel.de");
+
+      _filePath = filePath;
+    }
+
+    /// <summary>
+    /// Returns false without writing when no path was given, and false on any exception, which is
+    /// swallowed here.
+    /// </summary>
+    public bool CreateFile(DataTable measurementTable, string loggerName, string seriesIdentifier, DateTime seriesTimestamp, Dictionary<ushort, MeasurementStatistics> statistics, Dictionary<ushort, PeriodEvent> periodEvents, Dictionary<ushort, SingleEvent> singleEvents)
+    {
+      if (_filePath.Length > 0)
+      {
+        try
+        {
+          using (MemoryStream stream = new MemoryStream())
+          {
+            // The table goes through a MemoryStream first so that it can be reloaded as an
+            // XmlDocument; only then can the extra attributes and elements be attached to the same
+            // root.
+            XmlTextWriter tableWriter = new XmlTextWriter(stream, Encoding.UTF8);
+            measurementTable.WriteXml(tableWriter, XmlWriteMode.WriteSchema);
+            // Rewinding is required; Load would otherwise start at the end of the stream, throw,
+            // and the method would return false.
+            stream.Seek(0L, SeekOrigin.Begin);
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.Load(stream);
+            InsertMeasurementInfo(xmlDocument, loggerName, seriesIdentifier, seriesTimestamp);
+            InsertStatisticsInfo(xmlDocument, statistics);
+            InsertPeriodEvents(xmlDocument, periodEvents);
+            InsertSingleEvents(xmlDocument, singleEvents);
+            // FileMode.Create replaces any existing file at the path.
+            using (FileStream fileStream = new FileStream(_filePath, FileMode.Create))
+            {
+              XmlTextWriter fileWriter = new XmlTextWriter(fileStream, Encoding.UTF8);
+              fileWriter.Formatting = Formatting.Indented;
+              xmlDocument.WriteTo(fileWriter);
+              fileWriter.Flush();
+              fileWriter.Close();
+            }
+            tableWriter.Close();
+            return true;
+          }
+        }
+        catch (Exception)
+        {
+        }
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// These root attributes carry no prefix, which matches the plain names GetMeasurementInfo
+    /// looks up.
+    /// </summary>
+    private void InsertMeasurementInfo(XmlDocument xmlDoc, string loggerName, string seriesIdentifier, DateTime seriesTimestamp)
+    {
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("LoggerName");
+        xmlAttribute.InnerText = loggerName;
+        node.Attributes.Append(xmlAttribute);
+
+        XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("MeasurementSeriesIdentifier");
+        xmlAttribute2.InnerText = seriesIdentifier;
+        node.Attributes.Append(xmlAttribute2);
+
+        XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute("MeasurementSeriesTimestamp");
+        // Seconds precision only, so milliseconds of the series timestamp are lost on a round
+        // trip, unlike the event times.
+        xmlAttribute3.InnerText = XmlConvert.ToString(seriesTimestamp, "yyyy-MM-ddTHH:mm:ss");
+        node.Attributes.Append(xmlAttribute3);
+      }
+    }
+
+    /// <summary>
+    /// The index attribute is taken from the value's Index, not the dictionary key; ReadFile
+    /// rebuilds the keys from this attribute.
+    /// </summary>
+    private void InsertStatisticsInfo(XmlDocument xmlDoc, Dictionary<ushort, MeasurementStatistics> statistics)
+    {
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "Statistics", null);
+        foreach (KeyValuePair<ushort, MeasurementStatistics> current in statistics)
+        {
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "StatisticsElement", null);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          xmlAttribute.InnerText = current.Value.Index.ToString();
+          xmlNode2.Attributes.Append(xmlAttribute);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "name", null);
+          xmlAttribute2.InnerText = current.Value.Identifier;
+          xmlNode2.Attributes.Append(xmlAttribute2);
+          XmlNode xmlNode3 = xmlDoc.CreateElement(_prefix, "CountOfMeasurements", null);
+          xmlNode3.InnerText = current.Value.CountOfMeasurements.ToString();
+          xmlNode2.AppendChild(xmlNode3);
+          // A fresh NumberFormatInfo does not follow the thread culture, so 12.5 is written as
+          // "12.5" even where the UI uses a comma; GetStatisticsInfo parses with the same format.
+          var numberFormat = new NumberFormatInfo {
+            NumberDecimalSeparator = "."
+          };
+          XmlNode xmlNode4 = xmlDoc.CreateElement(_prefix, "MaxMeasurement", null);
+          xmlNode4.InnerText = current.Value.MaxMeasurement.ToString(numberFormat);
+          xmlNode2.AppendChild(xmlNode4);
+          XmlNode xmlNode5 = xmlDoc.CreateElement(_prefix, "SumOfMeasurements", null);
+          xmlNode5.InnerText = current.Value.SumOfMeasurements.ToString(numberFormat);
+          xmlNode2.AppendChild(xmlNode5);
+          xmlNode.AppendChild(xmlNode2);
+        }
+        node.AppendChild(xmlNode);
+      }
+    }
+
+    /// <summary>
+    /// Event indexes are written from the dictionary keys; ReadFile drops events whose index is 0.
+    /// </summary>
+    private void InsertPeriodEvents(XmlDocument xmlDoc, Dictionary<ushort, PeriodEvent> periodEvents)
+    {
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "PeriodEvents", null);
+        foreach (KeyValuePair<ushort, PeriodEvent> current in periodEvents)
+        {
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "Event", null);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          xmlAttribute.InnerText = current.Key.ToString();
+          xmlNode2.Attributes.Append(xmlAttribute);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "from", null);
+          xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.From, "yyyy-MM-ddTHH:mm:ss.fff");
+          xmlNode2.Attributes.Append(xmlAttribute2);
+          XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute(_prefix, "to", null);
+          xmlAttribute3.InnerText = XmlConvert.ToString(current.Value.To, "yyyy-MM-ddTHH:mm:ss.fff");
+          xmlNode2.Attributes.Append(xmlAttribute3);
+          xmlNode.AppendChild(xmlNode2);
+        }
+        node.AppendChild(xmlNode);
+      }
+    }
+
+    private void InsertSingleEvents(XmlDocument xmlDoc, Dictionary<ushort, SingleEvent> singleEvents)
+    {
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "SingleEvents", null);
+        foreach (KeyValuePair<ushort, SingleEvent> current in singleEvents)
+        {
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "Event", null);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          xmlAttribute.InnerText = current.Key.ToString();
+          xmlNode2.Attributes.Append(xmlAttribute);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "timestamp", null);
+          xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.Timestamp, "yyyy-MM-ddTHH:mm:ss.fff");
+          xmlNode2.Attributes.Append(xmlAttribute2);
+          xmlNode.AppendChild(xmlNode2);
+        }
+        node.AppendChild(xmlNode);
+      }
+    }
+
+    /// <summary>
+    /// All out values are set to empty collections or DateTime.MinValue first, so on false the
+    /// caller still gets defined values. The table is read first, then the root attributes and
+    /// statistics, then the events, which can only widen from and to.
+    /// </summary>
+    public bool ReadFile(out DataTable measurementTable, out string loggerName, out string seriesIdentifier, out DateTime seriesTimestamp, out Dictionary<ushort, MeasurementStatistics> statistics, bool enablePeriodEvents, out Dictionary<ushort, PeriodEvent> periodEvents, bool enableSingleEvents, out Dictionary<ushort, SingleEvent> singleEvents, out DateTime from, out DateTime to)
+    {
+      measurementTable = new DataTable();
+      loggerName = string.Empty;
+      seriesIdentifier = string.Empty;
+      seriesTimestamp = DateTime.MinValue;
+      statistics = new Dictionary<ushort, MeasurementStatistics>();
+      periodEvents = new Dictionary<ushort, PeriodEvent>();
+      singleEvents = new Dictionary<ushort, SingleEvent>();
+      from = DateTime.MinValue;
+      to = DateTime.MinValue;
+      if (_filePath.Length > 0 && File.Exists(_filePath))
+      {
+        try
+        {
+          measurementTable.ReadXml(_filePath);
+          if (measurementTable.Rows.Count > 0)
+          {
+            // The fifth column holds each row's time; from and to come from the first and last
+            // rows, so the table must be in time order.
+            from = DateTime.Parse(measurementTable.Rows[0].ItemArray[4].ToString());
+            to = DateTime.Parse(measurementTable.Rows[measurementTable.Rows.Count - 1].ItemArray[4].ToString());
+          }
+          var xmlDocument = new XmlDocument();
+          var xmlTextReader = new XmlTextReader(_filePath);
+          // A file containing a DTD makes Load throw, and the whole read then returns false.
+          xmlTextReader.DtdProcessing = DtdProcessing.Prohibit;
+          xmlTextReader.XmlResolver = null;
+          xmlDocument.Load(xmlTextReader);
+          GetMeasurementInfo(xmlDocument, out loggerName, out seriesIdentifier, out seriesTimestamp);
+          GetStatisticsInfo(xmlDocument, out statistics);
+          if (enablePeriodEvents)
+          {
+            // If the table had no rows, from is still DateTime.MinValue here and no event time is
+            // earlier, so only to can move.
+            GetPeriodEventsInfo(xmlDocument, out periodEvents, ref from, ref to);
+          }
+          if (enableSingleEvents)
+          {
+            GetSingleEventsInfo(xmlDocument, out singleEvents, ref from, ref to);
+          }
+          xmlTextReader.Close();
+          return true;
+        }
+        catch (Exception)
+        {
+        }
+      }
+      return false;
+    }
+
+    /// <summary>
+    /// Missing or empty attributes keep the defaults; an unparseable timestamp leaves
+    /// DateTime.MinValue, because TryParse sets that on failure.
+    /// </summary>
+    private void GetMeasurementInfo(XmlDocument xmlDoc, out string loggerName, out string seriesIdentifier, out DateTime seriesTimestamp)
+    {
+      loggerName = string.Empty;
+      seriesIdentifier = string.Empty;
+      seriesTimestamp = DateTime.MinValue;
+
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        if (node.Attributes["LoggerName"] != null && node.Attributes["LoggerName"].Value.Length > 0)
+        {
+          loggerName = node.Attributes["LoggerName"].Value;
+        }
+        if (node.Attributes["MeasurementSeriesIdentifier"] != null && node.Attributes["MeasurementSeriesIdentifier"].Value.Length > 0)
+        {
+          seriesIdentifier = node.Attributes["MeasurementSeriesIdentifier"].Value;
+        }
+        if (node.Attributes["MeasurementSeriesTimestamp"] != null && node.Attributes["MeasurementSeriesTimestamp"].Value.Length > 0)
+        {
+          DateTime.TryParse(node.Attributes["MeasurementSeriesTimestamp"].Value.Trim(new char[]
+          {
+            '\r',
+            '\n',
+            '\t',
+            ' '
+          }), out seriesTimestamp);
+        }
+      }
+    }
+
+    private void GetStatisticsInfo(XmlDocument xmlDoc, out Dictionary<ushort, MeasurementStatistics> statistics)
+    {
+      statistics = new Dictionary<ushort, MeasurementStatistics>();
+
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        var numberFormat = new NumberFormatInfo {
+          NumberDecimalSeparator = "."
+        };
+        // The path starts at the document, so the root must be named NewDataSet; any other root
+        // yields an empty dictionary, not an error.
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/Statistics/StatisticsElement", _manager);
+        foreach (XmlNode xmlNode in xmlNodeList)
+        {
+          // Elements without an index or a name are skipped.
+          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["name"] != null && xmlNode.Attributes["name"].Value.Length > 0)
+          {
+            ushort num = 0;
+            try
+            {
+              // An unparseable index, or one above 65535, falls back to 0.
+              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            MeasurementStatistics measurementStatistics = new MeasurementStatistics(num, xmlNode.Attributes["name"].Value);
+            XmlNode xmlNode2 = xmlNode.SelectSingleNode(_prefix + "CountOfMeasurements", _manager);
+            // A value that fails to parse leaves whatever the MeasurementStatistics constructor
+            // set.
+            if (xmlNode2 != null)
+            {
+              try
+              {
+                measurementStatistics.CountOfMeasurements = ulong.Parse(xmlNode2.InnerText.Trim(new char[]
+                {
+                  '\r',
+                  '\n',
+                  '\t',
+                  ' '
+                }));
+              }
+              catch (Exception)
+              {
+              }
+            }
+            XmlNode xmlNode3 = xmlNode.SelectSingleNode(_prefix + "MaxMeasurement", _manager);
+            if (xmlNode3 != null)
+            {
+              try
+              {
+                measurementStatistics.MaxMeasurement = double.Parse(xmlNode3.InnerText.Trim(new char[]
+                {
+                  '\r',
+                  '\n',
+                  '\t',
+                  ' '
+                }), numberFormat);
+              }
+              catch (Exception)
+              {
+              }
+            }
+            XmlNode xmlNode4 = xmlNode.SelectSingleNode(_prefix + "SumOfMeasurements", _manager);
+            if (xmlNode4 != null)
+            {
+              try
+              {
+                measurementStatistics.SumOfMeasurements = double.Parse(xmlNode4.InnerText.Trim(new char[]
+                {
+                  '\r',
+                  '\n',
+                  '\t',
+                  ' '
+                }), numberFormat);
+              }
+              catch (Exception)
+              {
+              }
+            }
+            // A repeated index, including two that both fell back to 0, makes Add throw; ReadFile
+            // catches that and returns false for the whole file.
+            statistics.Add(measurementStatistics.Index, measurementStatistics);
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// An entry is kept only with a nonzero index and both times; a time that fails to parse stays
+    /// DateTime.MinValue and the entry is dropped. minFrom and maxTo are widened to cover every
+    /// kept event.
+    /// </summary>
+    private void GetPeriodEventsInfo(XmlDocument xmlDoc, out Dictionary<ushort, PeriodEvent> periodEvents, ref DateTime minFrom, ref DateTime maxTo)
+    {
+      periodEvents = new Dictionary<ushort, PeriodEvent>();
+
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/PeriodEvents/Event", _manager);
+        foreach (XmlNode xmlNode in xmlNodeList)
+        {
+          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["from"] != null && xmlNode.Attributes["from"].Value.Length > 0 && xmlNode.Attributes["to"] != null && xmlNode.Attributes["to"].Value.Length > 0)
+          {
+            ushort num = 0;
+            DateTime dateTime = DateTime.MinValue;
+            DateTime dateTime2 = DateTime.MinValue;
+            try
+            {
+              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+              dateTime = DateTime.Parse(xmlNode.Attributes["from"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+              dateTime2 = DateTime.Parse(xmlNode.Attributes["to"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            if (num > 0 && dateTime != DateTime.MinValue && dateTime2 != DateTime.MinValue)
+            {
+              // A repeated index throws here, and ReadFile then returns false.
+              periodEvents.Add(num, new PeriodEvent(num, true, dateTime, dateTime2));
+              if (dateTime < minFrom)
+              {
+                minFrom = dateTime;
+              }
+              if (dateTime2 > maxTo)
+              {
+                maxTo = dateTime2;
+              }
+            }
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// Same rules as GetPeriodEventsInfo but with one timestamp, which can widen either end of the
+    /// span.
+    /// </summary>
+    private void GetSingleEventsInfo(XmlDocument xmlDoc, out Dictionary<ushort, SingleEvent> singleEvents, ref DateTime minFrom, ref DateTime maxTo)
+    {
+      singleEvents = new Dictionary<ushort, SingleEvent>();
+
+      XmlNode node = xmlDoc.DocumentElement;
+
+      if (node != null)
+      {
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/SingleEvents/Event", _manager);
+        foreach (XmlNode xmlNode in xmlNodeList)
+        {
+          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["timestamp"] != null && xmlNode.Attributes["timestamp"].Value.Length > 0)
+          {
+            ushort num = 0;
+            DateTime dateTime = DateTime.MinValue;
+            try
+            {
+              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+              dateTime = DateTime.Parse(xmlNode.Attributes["timestamp"].Value);
+            }
+            catch (Exception)
+            {
+            }
+            if (num > 0 && dateTime != DateTime.MinValue)
+            {
+              singleEvents.Add(num, new SingleEvent(num, true, dateTime));
+              if (dateTime < minFrom)
+              {
+                minFrom = dateTime;
+              }
+              if (dateTime > maxTo)
+              {
+                maxTo = dateTime;
+              }
+            }
+          }
+        }
+      }
+    }
+  }
+}
