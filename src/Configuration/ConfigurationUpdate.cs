@@ -1,7 +1,7 @@
 using System;
 using System.Xml;
 
-using Esys.Logger.Objects;
+using Dorbevel.Logger.Objects;
 
 
 namespace eTuber.Configuration
@@ -51,15 +51,19 @@ namespace eTuber.Configuration
 									found = true;
 									MergeIdentificationAttribute(sourceNode.Attributes, newNode.Attributes,
 										ref newXml);
+									// The entry keeps every attribute of the earlier file that the new
+									// file lacks; values already in the new file are kept.
+									MergeAttributeLists(sourceNode.Attributes, newNode.Attributes, ref newXml);
 									break;
 								}
 							}
 							if (!found)
 							{
-								// A missing entry is rebuilt with only its identifying attribute.
-								// Its other attributes are not copied.
+								// A missing entry is rebuilt with its identifying attribute first and
+								// then all its other attributes, so it is copied whole.
 								XmlNode appendNode = newXml.CreateElement(_collectionPath[_collectionPath.Length-1]);
 								MergeIdentificationAttribute(sourceNode.Attributes, appendNode.Attributes, ref newXml);
+								MergeAttributeLists(sourceNode.Attributes, appendNode.Attributes, ref newXml);
 								string path = string.Join("/", _collectionPath, 0, _collectionPath.Length - 1);
 								if (!string.IsNullOrEmpty(path))
 								{
