@@ -85,7 +85,7 @@ namespace Dorbevel.Logger.Communication
         private volatile ETOnlineCallback _onlineCallback;
 
         /// <summary>
-        /// Creates the handler and starts its worker.
+        /// Creates the handler (its worker thread starts with the first command).
         /// </summary>
         public DeviceCommunicationHandler()
         {
@@ -151,6 +151,11 @@ namespace Dorbevel.Logger.Communication
                 if (value)
                 {
                     _worker.Stop();
+                }
+                else
+                {
+                    // Communication goes on: a worker stopped by an earlier abort takes commands again.
+                    _worker.Start();
                 }
             }
         }

@@ -19,9 +19,9 @@ namespace Dorbevel.Logger.Objects
             Started,
             /// <summary>An item is running.</summary>
             Busy,
-            /// <summary>The queue is empty.</summary>
+            /// <summary>The thread runs but no item (a state report).</summary>
             Idle,
-            /// <summary>The thread ended (after Stop).</summary>
+            /// <summary>The thread ended (queue empty or Stop).</summary>
             Stopped
         }
 
@@ -54,8 +54,9 @@ namespace Dorbevel.Logger.Objects
     }
 
     /// <summary>
-    /// Runs queued items one after the other on its own background thread, started on construction.
-    /// Raises <see cref="ThreadStateInfo"/> (on the worker thread) whenever its state changes.
+    /// Runs queued items one after the other on a background thread that runs while items wait:
+    /// it starts with the first queued item and ends when the queue is empty. Raises
+    /// <see cref="ThreadStateInfo"/> (on the worker thread) whenever its state changes.
     /// </summary>
     public class QueuedWorkerThread<T> where T : QueuedWorkerItem
     {
@@ -65,34 +66,22 @@ namespace Dorbevel.Logger.Objects
         public delegate void ThreadStateInfoHandler(object source, ThreadStateInfoArgs e);
 
         /// <summary>
-        /// Raised when the worker starts, begins an item, becomes idle, stops, or on <see cref="ReportState"/>.
+        /// Raised when the worker starts, begins an item, stops, or on <see cref="ReportState"/>.
         /// </summary>
         public event ThreadStateInfoHandler ThreadStateInfo;
 
         private readonly object _lock = new object();
         private readonly Queue<T> _queue = new Queue<T>();
-        private readonly Thread _thread;
         private T _current;
         private bool _stopRequested;
-        private volatile bool _running = true;
+        private bool _running;
 
         /// <summary>
-        /// Creates the worker and starts its thread.
-        /// </summary>
-        public QueuedWorkerThread()
-        {
-            _thread = new Thread(Run);
-            _thread.IsBackground = true;
-            _thread.Name = "QueuedWorkerThread";
-            _thread.Start();
-        }
-
-        /// <summary>
-        /// True while the thread runs (false as soon as it has stopped).
+        /// True while the thread runs, i.e. while items wait or run.
         /// </summary>
         public bool IsAlive
         {
-            get { return _running && _thread.IsAlive; }
+            get { lock (_lock) { return _running; } }
         }
 
         /// <summary>
@@ -112,7 +101,7 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
-        /// Appends an item to the queue.
+        /// Appends an item to the queue and starts the thread when it does not run.
         /// </summary>
         public void Enqueue(T item)
         {
@@ -123,7 +112,14 @@ namespace Dorbevel.Logger.Objects
                     return;
                 }
                 _queue.Enqueue(item);
-                Monitor.PulseAll(_lock);
+                if (!_running)
+                {
+                    _running = true;
+                    Thread thread = new Thread(Run);
+                    thread.IsBackground = true;
+                    thread.Name = "QueuedWorkerThread";
+                    thread.Start();
+                }
             }
         }
 
@@ -168,7 +164,8 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
-        /// Drops the waiting items, aborts the running one and ends the thread; the thread reports
+        /// Drops the waiting items, aborts the running one and takes no more items until
+        /// <see cref="Start"/>; a running thread reports
         /// <see cref="ThreadStateInfoArgs.WorkerState.Stopped"/> when it ends.
         /// </summary>
         public void Stop()
@@ -181,7 +178,17 @@ namespace Dorbevel.Logger.Objects
                 {
                     _current.Abort();
                 }
-                Monitor.PulseAll(_lock);
+            }
+        }
+
+        /// <summary>
+        /// Takes items again after <see cref="Stop"/>.
+        /// </summary>
+        public void Start()
+        {
+            lock (_lock)
+            {
+                _stopRequested = false;
             }
         }
 
@@ -231,12 +238,10 @@ namespace Dorbevel.Logger.Objects
                 T item;
                 lock (_lock)
                 {
-                    while (_queue.Count == 0 && !_stopRequested)
+                    if (_queue.Count == 0 || _stopRequested)
                     {
-                        Monitor.Wait(_lock);
-                    }
-                    if (_stopRequested)
-                    {
+                        // IsAlive is false before the report, so a handler that checks it sees the thread gone.
+                        _running = false;
                         break;
                     }
                     item = _queue.Dequeue();
@@ -252,21 +257,11 @@ namespace Dorbevel.Logger.Objects
                 {
                     Console.Error.WriteLine("QueuedWorkerThread: item failed: " + ex);
                 }
-
-                bool idle;
                 lock (_lock)
                 {
                     _current = null;
-                    idle = _queue.Count == 0 && !_stopRequested;
-                }
-                if (idle)
-                {
-                    Raise(ThreadStateInfoArgs.WorkerState.Idle);
                 }
             }
-
-            // IsAlive is false before the report, so a handler that checks it sees the thread gone.
-            _running = false;
             Raise(ThreadStateInfoArgs.WorkerState.Stopped);
         }
     }
