@@ -3,17 +3,17 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using Esys.Logger.Communication;
-using Esys.Logger.Objects;
+using Dorbevel.Logger.Communication;
+using Dorbevel.Logger.Objects;
 using ZedGraph;
-using Esys.Controls;
+using Dorbevel.Controls;
 
 namespace eTuber
 {
     /// <summary>
     /// Graphic control for visualisation of live (and/or logged) data, which is represented
     /// by <see cref="ZedGraph.ZedGraphControl">ZedGraphControl</see> and <see cref="ToolStrip">ToolStrip</see>
-    /// with some special controls <see cref="Esys.Controls.ToolStripDateTimePicker">ToolStripDateTimePicker</see>.
+    /// with some special controls <see cref="Dorbevel.Controls.ToolStripDateTimePicker">ToolStripDateTimePicker</see>.
     /// </summary>
     /// <remarks>
     /// <para style="color: #990033;"><b>THREAD SAFE: No</b></para>
@@ -77,9 +77,9 @@ namespace eTuber
             this._toolStripBtnZoomOut = new System.Windows.Forms.ToolStripButton();
             this._toolStripSprtr2 = new System.Windows.Forms.ToolStripSeparator();
             this._toolStripLblFrom = new System.Windows.Forms.ToolStripLabel();
-            this._toolStripDTPckrFrom = new Esys.Controls.ToolStripDateTimePicker();
+            this._toolStripDTPckrFrom = new Dorbevel.Controls.ToolStripDateTimePicker();
             this._toolStripLblTo = new System.Windows.Forms.ToolStripLabel();
-            this._toolStripDTPckrTo = new Esys.Controls.ToolStripDateTimePicker();
+            this._toolStripDTPckrTo = new Dorbevel.Controls.ToolStripDateTimePicker();
             this._toolStripBtnShow = new System.Windows.Forms.ToolStripButton();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this._graphCtrl = new ZedGraph.ZedGraphControl();
@@ -333,6 +333,7 @@ namespace eTuber
 
             menuStrip.Items.Insert(0, save);
             menuStrip.Items.Insert(1, restore);
+            menuStrip.Items.Insert(2, new ToolStripMenuItem(LocalizationManager.GetString("TableContextSaveSelection", (ParentForm as IAppInfo).ResourceKey), Properties.Resources.SaveDocument_32x32, new EventHandler(SaveGraphSelection)));
 
             //Insert yet another options for recalculation
             ToolStripMenuItem toAbsoluteTime = new ToolStripMenuItem();
@@ -430,10 +431,8 @@ namespace eTuber
 
                     using (SaveFileDialog sfd = new SaveFileDialog())
                     {
-                        // This expects the control to sit exactly three parents below a MainForm.
-                        // Otherwise the cast yields null, and the resulting exception is reported
-                        // by the outer catch.
-                        sfd.InitialDirectory = (((this.Parent.Parent.Parent) as MainForm).LoggerDataDirectory);
+                        // LoadControl made sure that ParentForm is the MainForm.
+                        sfd.InitialDirectory = ((ParentForm as MainForm).LoggerDataDirectory);
                         sfd.Filter = LocalizationManager.GetString("SaveCSVFileDialogFilter", (ParentForm as IAppInfo).ResourceKey);
                         sfd.FileName = fileName;
 
@@ -616,7 +615,7 @@ namespace eTuber
         /// <summary>
         /// Adds temporary data which are incoming from device to the control.
         /// </summary>
-        /// <param name="values">The <see cref="Esys.Logger.Communication.MeasuredValues">MeasuredValues</see> structure.</param>
+        /// <param name="values">The <see cref="Dorbevel.Logger.Communication.MeasuredValues">MeasuredValues</see> structure.</param>
         public void AddTemporaryData(MeasuredValues values)
         {
         }

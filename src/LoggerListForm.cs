@@ -6,14 +6,14 @@ namespace eTuber
     using System.Text;
     using System.Windows.Forms;
     using System.Reflection;
-    using Esys.Control;
-    using Esys.Logger.Communication;
-    using Esys.Logger.Objects;
+    using Dorbevel.Control;
+    using Dorbevel.Logger.Communication;
+    using Dorbevel.Logger.Objects;
     using InTheHand.Net;
 
     using eTuber.Properties;
 
-    using BLC = Esys.Logger.Communication.BasicLogger.ConnectivityState;
+    using BLC = Dorbevel.Logger.Communication.BasicLogger.ConnectivityState;
 
     /// <summary>
     /// Form to select eTuber logger
@@ -385,12 +385,12 @@ namespace eTuber
             discovererParams.btMaxDevices = 64;
             discovererParams.btAuthenticated = false;
             discovererParams.btRemembered = true;
-            discovererParams.btUnknown = false;
+            discovererParams.btUnknown = true;
             discovererParams.btDiscover = commTypes.CommTypes["Bluetooth"].Enabled;
             discovererParams.ftdiDiscover = false;
             discovererParams.thesyconDiscover = commTypes.CommTypes["Thesycon"].Enabled;
             discovererParams.iWrapDiscover = (commTypes.CommTypes["iWrap"].Enabled && !string.IsNullOrEmpty(iWrap.ComPort));
-            // Unlike FastDiscovery, this also looks for unknown iWrap and COM devices and checks
+            // Unlike FastDiscovery, this also looks for unknown Bluetooth, iWrap and COM devices and checks
             // each connection. That is why it is used for the Update button and not on load.
             discovererParams.iWrapUnknown = true;
             discovererParams.iWrapComPort = iWrap.ComPort;
@@ -499,7 +499,7 @@ namespace eTuber
                     // The commands are run as one sequence in this order: test output off,
                     // operation mode, then battery level. Each response callback is set before the
                     // sequence is queued.
-                    List<Esys.Logger.Objects.QueuedWorkerItem> cmds = new List<Esys.Logger.Objects.QueuedWorkerItem>();
+                    List<Dorbevel.Logger.Objects.QueuedWorkerItem> cmds = new List<Dorbevel.Logger.Objects.QueuedWorkerItem>();
 
                     cmds.Add((Owner as MainForm).CurrentlySelectedLogger.CmdFactory().CreateCmdETTestOutput(new ETTestOutputResponseHandler((Owner as MainForm).DevComHandler.ETTestOutputResponseCallback), true, TestOutputMode.Off));
                     (Owner as MainForm).DevComHandler.SetETTestOutputCallback = (Owner as MainForm).TestOutputCallback;
@@ -512,7 +512,7 @@ namespace eTuber
                     cmds.Add((Owner as MainForm).CurrentlySelectedLogger.CmdFactory().CreateCmdETAkkuLevel(new ETAkkuLevelResponseHandler((Owner as MainForm).DevComHandler.ETAkkuLevelResponseCallback), true));
                     (Owner as MainForm).DevComHandler.SetETAkkuLevelCallback = (Owner as MainForm).AkkuLevelCallback;
 
-                    Esys.Logger.Objects.QueuedWorkerItem cmd = (Owner as MainForm).CurrentlySelectedLogger.CmdFactory().CreateCmdSequence(new SequenceResponseHandler((Owner as MainForm).DevComHandler.SequenceResponseCallback), new ProgressInfoEventHandler((Owner as MainForm).DevComHandler.ProgressInfoResponseCallback), new DoActionAbortCallback((Owner as MainForm).DevComHandler.DoActionAbort), false, cmds, true);
+                    Dorbevel.Logger.Objects.QueuedWorkerItem cmd = (Owner as MainForm).CurrentlySelectedLogger.CmdFactory().CreateCmdSequence(new SequenceResponseHandler((Owner as MainForm).DevComHandler.SequenceResponseCallback), new ProgressInfoEventHandler((Owner as MainForm).DevComHandler.ProgressInfoResponseCallback), new DoActionAbortCallback((Owner as MainForm).DevComHandler.DoActionAbort), false, cmds, true);
                     (Owner as MainForm).DevComHandler.SetProgressCallback = (Owner as MainForm).ProgressInfoCallback;
                     (Owner as MainForm).DevComHandler.SetSequenceCallback = (Owner as MainForm).LoggerSelectionSequenceCallback;
                     (Owner as MainForm).DevComHandler.AddOnceSyncCmd(cmd);
@@ -571,11 +571,8 @@ namespace eTuber
                     // The found port is stored and saved, so later loads skip the search.
                     iWrap.ComPort = args.ComPort;
                     ConfigManager.Save();
+                    FastDiscovery();
                 }));
-
-            // This runs on the thread that raised the result, while saving the port is queued to
-            // the UI thread through BeginInvoke above.
-            FastDiscovery();
         }
 
         /// <summary>
@@ -703,11 +700,11 @@ namespace eTuber
 
                 if (e._result)
                 {
-                    (Owner as IAppInfo).SetState(LocalizationManager.GetString("UnpairingSuccess", (Owner as IAppInfo).ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
+                    (Owner as IAppInfo).SetState(LocalizationManager.GetString("CommUnpairingSuccess", (Owner as IAppInfo).ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
                 }
                 else
                 {
-                    (Owner as IAppInfo).SetState(string.Format(LocalizationManager.GetString("UnpairingError", (Owner as IAppInfo).ResourceKey), (Owner as MainForm).CurrentlySelectedLogger.DeviceName), Color.Red, (ushort)StatusLogWriter.LogState.Error);
+                    (Owner as IAppInfo).SetState(string.Format(LocalizationManager.GetString("CommUnpairingError", (Owner as IAppInfo).ResourceKey), (Owner as MainForm).CurrentlySelectedLogger.DeviceName), Color.Red, (ushort)StatusLogWriter.LogState.Error);
                 }
             }
         }

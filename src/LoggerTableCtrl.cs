@@ -6,9 +6,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
-using Esys.Logger.Objects;
-using Esys.Logger.Communication;
-using Esys.Controls;
+using Dorbevel.Logger.Objects;
+using Dorbevel.Logger.Communication;
+using Dorbevel.Controls;
 
 namespace eTuber
 {

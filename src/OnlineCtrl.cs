@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using Dorbevel.Logger.Objects;
+using Dorbevel.Logger.Communication;
 
 
 namespace eTuber
@@ -124,6 +125,7 @@ namespace eTuber
                 !_running)
             {
                 _running = true;
+                (this.ParentForm as MainForm).DevComHandler.SetETOnlineCallback = delegate(ETOnlineResponseArgs args) { Acceleration = args.Value; };
 
                 _barChart.AddBar(0, LocalizationManager.GetString("OnlineBarIdentifier", (this.ParentForm as IAppInfo).ResourceKey), LocalizationManager.GetString("OnlineUnit", (this.ParentForm as IAppInfo).ResourceKey), System.Drawing.Color.Blue);
             }
@@ -131,14 +133,15 @@ namespace eTuber
 
         public void StopPeriodicOnline()
         {
-            // The same guards apply, and stopping only clears the flag; the bar stays on the
-            // chart.
+            // The same guards apply, and stopping only clears the flag and the online callback;
+            // the bar stays on the chart.
             if ((this.ParentForm as MainForm).DevComHandler != null &&
                 (this.ParentForm as MainForm).DevComHandler.Initialized &&
                 (this.ParentForm as MainForm).CurrentlySelectedLogger != null &&
                 _running)
             {
                 _running = false;
+                (this.ParentForm as MainForm).DevComHandler.SetETOnlineCallback = null;
             }
         }
 

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
-using Esys.Logger.Objects;
-using Esys.Controls;
+using Dorbevel.Logger.Objects;
+using Dorbevel.Controls;
 using eTuber.Configuration;
-using Esys.Logger.Communication;
+using Dorbevel.Logger.Communication;
 
 namespace eTuber
 {
@@ -646,7 +646,7 @@ namespace eTuber
             this._txtBxComment = new System.Windows.Forms.TextBox();
             this._pickerMeasDuration = new System.Windows.Forms.DateTimePicker();
             this._lblThreshold = new System.Windows.Forms.Label();
-            this._txtBxThreshold = new Esys.Controls.LimitedCharSetTextBox();
+            this._txtBxThreshold = new Dorbevel.Controls.LimitedCharSetTextBox();
             this._chckBxDeleteData = new System.Windows.Forms.CheckBox();
             this._txtBxFreetextCmd = new System.Windows.Forms.TextBox();
             this._labelFreetextCmd = new System.Windows.Forms.Label();
@@ -869,7 +869,7 @@ namespace eTuber
         private System.Windows.Forms.DateTimePicker _pickerMeasDuration;
         private System.Windows.Forms.Label _lblThreshold;
         private System.Windows.Forms.ErrorProvider _errorProvider;
-        private Esys.Controls.LimitedCharSetTextBox _txtBxThreshold;
+        private Dorbevel.Controls.LimitedCharSetTextBox _txtBxThreshold;
         private System.Windows.Forms.ToolTip _toolTip;
         private System.Windows.Forms.Label _lblDeleteData;
         private System.Windows.Forms.Label _labelFreetextCmd;

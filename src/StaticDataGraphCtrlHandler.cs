@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Esys.Controls;
+using Dorbevel.Controls;
 using ZedGraph;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
-using Esys.Logger.Objects;
+using Dorbevel.Logger.Objects;
 
 namespace eTuber
 {
@@ -22,9 +22,9 @@ namespace eTuber
 
         public StaticDataGraphCtrlHandler(ZedGraphControl graphCtrl) : base(graphCtrl)
         {
-            // ClusterHiLow lets bar items be drawn from their own low and high values rather than
+            // Cluster lets bar items be drawn side by side from their own values rather than
             // stacked.
-            _graphCtrl.GraphPane.BarSettings.Type = BarType.ClusterHiLow;
+            _graphCtrl.GraphPane.BarSettings.Type = BarType.Cluster;
         }
 
         /// <summary>
@@ -177,10 +177,10 @@ namespace eTuber
                 // The sentinels are still untouched when no device was enumerated. The autoscaled
                 // range is kept in that case.
                 if (minTimestamp != DateTime.MaxValue)
-                    _graphCtrl.GraphPane.XAxis.Scale.Min = minTimestamp.ToOADate();
+                    _graphCtrl.GraphPane.XAxis.Scale.Min = _recalculateTimestampsToAbsoluteTime ? 0 : minTimestamp.ToOADate();
 
                 if (maxTimestamp != DateTime.MinValue)
-                    _graphCtrl.GraphPane.XAxis.Scale.Max = maxTimestamp.ToOADate();
+                    _graphCtrl.GraphPane.XAxis.Scale.Max = _recalculateTimestampsToAbsoluteTime ? new DateTime(maxTimestamp.Ticks - minTimestamp.Ticks).ToOADate() : maxTimestamp.ToOADate();
             }
 
             // The title is rebuilt from the channels drawn in this pass only. Key order follows
@@ -365,6 +365,7 @@ namespace eTuber
                     switch (deviceNameDataPair.Value.GetChannelGraphType(deviceNameDataPair.Value.Data.Columns[5 + j].ColumnName))
                     {
                         case MeasurementChannel.GraphType.LINEAR_GRAPH:
+                        case MeasurementChannel.GraphType.Expansion:
                             AddGraph(deviceNameDataPair.Key, deviceNameDataPair.Value.DataIdentifier, deviceNameDataPair.Value.Data.Columns[5 + j].ColumnName, listOfChData[j], deviceNameDataPair.Value.GetChannelColor(deviceNameDataPair.Value.Data.Columns[5 + j].ColumnName), deviceNameDataPair.Value.GetChannelEnabled(deviceNameDataPair.Value.Data.Columns[5 + j].ColumnName));
                             break;
                         case MeasurementChannel.GraphType.BAR_GRAPH:

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Esys.Logger.Objects;
+using Dorbevel.Logger.Objects;
 
 namespace eTuber.Controls
 {
