@@ -58,8 +58,8 @@ namespace eTuber.Configuration.Controls
             _lblRadioName.Text = GetString("BluetoothConfigRadioName");
             _toolTip.SetToolTip(_cmbBxRadioName, GetString("BluetoothConfigRadioNameTooltip"));
             _toolTip.SetToolTip(_btnRefreshRadios, GetString("BluetoothConfigButtonRefreshDevicesToolTip"));
-            _lblDeviceFilter.Text = GetString("BluetoothConfigDeviceFilter", "Device name filter:");
-            _toolTip.SetToolTip(_txtBxDeviceFilter, GetString("BluetoothConfigDeviceFilterTooltip", "Only devices whose name contains this text are listed (empty: all)"));
+            _lblDeviceFilter.Text = GetString("BluetoothConfigDeviceFilter");
+            _toolTip.SetToolTip(_txtBxDeviceFilter, GetString("BluetoothConfigDeviceFilterTooltip"));
             _lblVibrationThreshold.Text = GetString("BluetoothConfigVibrationThreshold");
             // The tooltip names the special values.
             _toolTip.SetToolTip(_numVibrationThreshold, GetString("BluetoothConfigVibrationThresholdTooltip") + Environment.NewLine

@@ -43,7 +43,7 @@ namespace eTuber.Configuration.Controls
             for (int loop = 0; loop < _commTypeNames.Length; loop++)
             {
                 bool isChecked = _chkLstBxTypes.GetItemChecked(loop);
-                _chkLstBxTypes.Items[loop] = GetString(_commTypeKeys[loop], _commTypeNames[loop]);
+                _chkLstBxTypes.Items[loop] = GetString(_commTypeKeys[loop]);
                 _chkLstBxTypes.SetItemChecked(loop, isChecked);
             }
         }

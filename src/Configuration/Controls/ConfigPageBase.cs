@@ -15,15 +15,8 @@ namespace eTuber.Configuration.Controls
     /// </summary>
     public class ConfigPageBase : UserControl, IConfigPage
     {
-        /// <summary>
-        /// When false, ApplyChanges only records its error in LastError instead of showing it in a
-        /// message box (for unattended runs).
-        /// </summary>
-        public static bool ShowErrorMessages = true;
-
         private Pair<string, Assembly> _resKey = new Pair<string, Assembly>("eTuber.AppStrings", typeof(AppStrings).Assembly);
         private string _keyPrefix;
-        private string _lastError = string.Empty;
         private Label _lblHeader = new Label();
         private Label _lblDescription = new Label();
         protected TableLayoutPanel _table = new TableLayoutPanel();
@@ -76,14 +69,6 @@ namespace eTuber.Configuration.Controls
         }
 
         /// <summary>
-        /// The error text of the last refused ApplyChanges ("" after a successful one).
-        /// </summary>
-        public string LastError
-        {
-            get { return _lastError; }
-        }
-
-        /// <summary>
         /// Loads the header, the description and the page's own texts in the current UI culture.
         /// </summary>
         public void Localize()
@@ -103,14 +88,9 @@ namespace eTuber.Configuration.Controls
             string errorKey = CheckValues();
             if (!string.IsNullOrEmpty(errorKey))
             {
-                _lastError = GetString(errorKey);
-                if (ShowErrorMessages)
-                {
-                    MessageBox.Show(this, _lastError, Category, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                }
+                MessageBox.Show(this, GetString(errorKey), Category, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            _lastError = string.Empty;
             Store();
             OnChangesApplied();
             return true;
@@ -148,16 +128,7 @@ namespace eTuber.Configuration.Controls
 
         protected string GetString(string key)
         {
-            return GetString(key, key);
-        }
-
-        /// <summary>
-        /// The text of key, or fallback when the resources lack it.
-        /// </summary>
-        protected string GetString(string key, string fallback)
-        {
-            string text = LocalizationManager.GetString(key, _resKey);
-            return string.IsNullOrEmpty(text) ? fallback : text;
+            return LocalizationManager.GetString(key, _resKey);
         }
 
         /// <summary>

@@ -94,8 +94,8 @@ namespace eTuber.Configuration.Controls
             _toolTip.SetToolTip(_numStorageLoad, GetString("LoggerDataConfigStorageLoadThatCausesDeletionTooltip"));
             _lblMaxCntOfMeasSeries.Text = GetString("LoggerDataConfigLabelMaxCntOfMeasSeries");
             _toolTip.SetToolTip(_numMaxCntOfMeasSeries, GetString("LoggerDataConfigMaxCntOfMeasSeriesTooltip"));
-            _lblDeleteBlockCount.Text = GetString("LoggerDataConfigLabelDeleteBlockCount", "Delete block count:");
-            _toolTip.SetToolTip(_numDeleteBlockCount, GetString("LoggerDataConfigDeleteBlockCountTooltip", "Count of storage blocks deleted at a time"));
+            _lblDeleteBlockCount.Text = GetString("LoggerDataConfigLabelDeleteBlockCount");
+            _toolTip.SetToolTip(_numDeleteBlockCount, GetString("LoggerDataConfigDeleteBlockCountTooltip"));
         }
 
         /// <summary>

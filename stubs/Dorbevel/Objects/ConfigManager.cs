@@ -10,7 +10,7 @@
 //   an earlier version exists (the newest lower version), UpgradePrevious(ref previous) and then
 //   UpdatePrevious(ref new, ref previous) are raised first, so the program's handlers can merge the earlier settings into
 //   the new document; the resulting document is written as the current user.config.
-// - GetSection/Save work on that file (opened as an exe configuration); Save writes every change.
+// - GetSection/Save work on that file (opened as an exe configuration); Save writes every section read.
 using System;
 using System.Configuration;
 using System.IO;
@@ -99,13 +99,14 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
-        /// Writes every change to the user's settings file.
+        /// Writes every section read so far, with all its values, to the user's settings file (Mono's
+        /// "Modified" mode drops a read but unchanged section that only holds a collection).
         /// </summary>
         public static void Save()
         {
             lock (_lock)
             {
-                Open().Save(ConfigurationSaveMode.Modified);
+                Open().Save(ConfigurationSaveMode.Full);
             }
         }
 
