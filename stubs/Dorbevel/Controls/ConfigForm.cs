@@ -10,7 +10,7 @@ namespace Dorbevel.Controls
 {
     /// <summary>
     /// Shows the added pages one at a time (chosen in the list of their categories) with OK, Apply and Abort.
-    /// OK and Apply make every page store its values and save the settings; Abort closes without storing.
+    /// OK and Apply make every page store its values and save the settings; Abort closes and discards what was not saved.
     /// </summary>
     public class ConfigForm : Form
     {
@@ -147,6 +147,18 @@ namespace Dorbevel.Controls
         private void OnClickApply(object sender, EventArgs e)
         {
             ApplyAll();
+        }
+
+        /// <summary>
+        /// Abort discards what pages stored before another page refused a value.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK)
+            {
+                ConfigManager.Discard();
+            }
+            base.OnFormClosed(e);
         }
     }
 }

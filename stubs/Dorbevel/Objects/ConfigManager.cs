@@ -99,6 +99,17 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
+        /// Drops the changes not saved yet: the next GetSection reads the settings file again.
+        /// </summary>
+        internal static void Discard()
+        {
+            lock (_lock)
+            {
+                _config = null;
+            }
+        }
+
+        /// <summary>
         /// Writes every section read so far, with all its values, to the user's settings file (Mono's
         /// "Modified" mode drops a read but unchanged section that only holds a collection).
         /// </summary>
