@@ -397,6 +397,14 @@ namespace eTuber
                 // time as a fraction. Example: 1.5 is 1899-12-31 12:00.
                 DateTime from = DateTime.FromOADate(_graphCtrl.GraphPane.XAxis.Scale.Min);
                 DateTime to = DateTime.FromOADate(_graphCtrl.GraphPane.XAxis.Scale.Max);
+                // In relative time the scale counts from the first row (DrawMeasurementData), so
+                // the range is moved back to the rows' own timestamps.
+                if (_staticDataGraphCtrlHandler.RecalculateTimestampsToAbsoluteTime && (DeviceDataManager.LatestData != null) && (DeviceDataManager.LatestData.Rows.Count > 0))
+                {
+                    TimeSpan offset = Convert.ToDateTime(DeviceDataManager.LatestData.Rows[0][4]) - DateTime.FromOADate(0);
+                    from += offset;
+                    to += offset;
+                }
 
                 // Rows are assumed to be in time order: the first and last rows give the range
                 // used in the proposed file name. With no rows, no dialog appears and no message

@@ -1397,7 +1397,7 @@ namespace eTuber
                                         }
                                         else
                                         {
-                                            SetState(String.Empty, Color.Black);
+                                            SetState(String.Format(LocalizationManager.GetString("OpenFileLoadError", ResourceKey), lDialog.FileName), Color.Red);
                                         }
                                         break;
                                     case ".csv":

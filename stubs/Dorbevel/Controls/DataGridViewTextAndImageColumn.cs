@@ -28,6 +28,19 @@ namespace Dorbevel.Controls
             get { return _rowStateImageList; }
         }
 
+        /// <summary>
+        /// Mono's grid cannot add a further auto-sized column while it shows the row for new entries
+        /// (the new row lacks the added cell and the resize throws), so under Mono that row is left out.
+        /// </summary>
+        protected override void OnDataGridViewChanged()
+        {
+            base.OnDataGridViewChanged();
+            if ((DataGridView != null) && (System.Type.GetType("Mono.Runtime") != null))
+            {
+                DataGridView.AllowUserToAddRows = false;
+            }
+        }
+
         public override object Clone()
         {
             DataGridViewTextAndImageColumn column = (DataGridViewTextAndImageColumn)base.Clone();
