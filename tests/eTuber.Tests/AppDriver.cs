@@ -82,12 +82,23 @@ namespace eTuber.Tests
         {
             Form.Close();
             WaitFor(delegate { return Form.IsDisposed || !Form.Visible; }, 10000);
+            StopCountdown();
         }
 
         public void Dispose()
         {
+            StopCountdown();
             Form.Dispose();
             Pump(100);
+        }
+
+        /// <summary>
+        /// A closed window's countdown would go on in this process (the program itself ends) and
+        /// reset the shared control states of the next window.
+        /// </summary>
+        private void StopCountdown()
+        {
+            Field<System.Timers.Timer>(Form, "_measCountdownTimer").Stop();
         }
 
         /// <summary>
