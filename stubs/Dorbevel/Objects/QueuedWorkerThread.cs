@@ -93,14 +93,6 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
-        /// The item that runs now, or null.
-        /// </summary>
-        public T Current
-        {
-            get { lock (_lock) { return _current; } }
-        }
-
-        /// <summary>
         /// Appends an item to the queue and starts the thread when it does not run.
         /// </summary>
         public void Enqueue(T item)
@@ -148,18 +140,6 @@ namespace Dorbevel.Logger.Objects
             lock (_lock)
             {
                 _queue.Clear();
-            }
-        }
-
-        /// <summary>
-        /// Asks the running item to abort.
-        /// </summary>
-        public void AbortCurrent()
-        {
-            T current = Current;
-            if (current != null)
-            {
-                current.Abort();
             }
         }
 
