@@ -71,29 +71,15 @@ namespace InTheHand.Net
     public class BluetoothEndPoint : ICloneable
     {
         /// <summary>
-        /// Serial port profile, the service the load loggers offer.
-        /// </summary>
-        public static readonly Guid SerialPortService = new Guid("00001101-0000-1000-8000-00805F9B34FB");
-
-        /// <summary>
-        /// Creates an end point for the serial port service of a device.
+        /// Creates an end point for a device.
         /// </summary>
         public BluetoothEndPoint(BluetoothAddress address)
-            : this(address, SerialPortService)
-        {
-        }
-
-        /// <summary>
-        /// Creates an end point for a service of a device.
-        /// </summary>
-        public BluetoothEndPoint(BluetoothAddress address, Guid service)
         {
             if (address == null)
             {
                 throw new ArgumentNullException("address");
             }
             Address = address;
-            Service = service;
         }
 
         /// <summary>
@@ -102,16 +88,11 @@ namespace InTheHand.Net
         public BluetoothAddress Address { get; private set; }
 
         /// <summary>
-        /// Service class id.
-        /// </summary>
-        public Guid Service { get; private set; }
-
-        /// <summary>
         /// A copy of this end point.
         /// </summary>
         public object Clone()
         {
-            return new BluetoothEndPoint(new BluetoothAddress(Address.ToUInt64()), Service);
+            return new BluetoothEndPoint(new BluetoothAddress(Address.ToUInt64()));
         }
 
         public override string ToString()
