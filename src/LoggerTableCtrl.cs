@@ -73,6 +73,7 @@ namespace eTuber
         {
             // Requires ParentForm to be an IAppInfo, so call it only after the control has loaded.
             this._contextMenuStrip.Items[0].Text = LocalizationManager.GetString("TableContextSaveSelection", (this.ParentForm as IAppInfo).ResourceKey);
+            this._lblTableTitle.Text = LocalizationManager.GetString("TableTitle", (this.ParentForm as IAppInfo).ResourceKey);
             this.LocalizeTimestampColumns();
         }
 

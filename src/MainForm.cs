@@ -2086,6 +2086,12 @@ namespace eTuber
                     ControlStateManager.SetState("InMeasEv");
 
                     ControlStateManager.SetState("INMeas");
+
+                    // Online values were asked for: show the online view while measuring.
+                    if (ConfigManager.GetSection<eTuber.Configuration.OnlineConfiguration>("Online").IsEnabledForLoggerTypes(CurrentlySelectedLogger.Type))
+                    {
+                        ControlStateManager.SetState("InOnline");
+                    }
                 }
                 else
                 {

@@ -121,6 +121,7 @@ namespace eTuber
     {
       _graphCtrl.GraphPane.CurveList.Clear();
       _graphCtrl.GraphPane.GraphObjList.Clear();
+      _graphCtrl.GraphPane.XAxis.Scale.TextLabels = null;
     }
 
     public void ResetGraphicTitle(string format, string defaultTitle)

@@ -36,6 +36,8 @@ namespace eTuber.Tests
                         Assert.False(AppDriver.Field<Button>(app.Form, locked).Enabled, locked);
                     }
                     Assert.True(AppDriver.Field<Button>(app.Form, "_btnIteration").Visible && AppDriver.Field<Button>(app.Form, "_btnTimemarker").Visible);
+                    // No online values for this logger type: the measurement stays on page 0.
+                    Assert.Equal(0, AppDriver.Field<TabControl>(app.Form, "_tabCtrlMain").SelectedIndex);
 
                     app.Click("_btnIteration");
                     app.Click("_btnIteration");

@@ -30,9 +30,8 @@ namespace eTuber.Tests
                 AppDriver.Pump(1500);
                 Assert.Single(Samples(rssi, 2500).Distinct());
 
-                // A measurement started with online enabled (iWrap, the default) streams to page 4.
-                View(app, 4);
-                Assert.Equal(4, tabs.SelectedIndex);
+                // A measurement started from page 0 with online enabled (iWrap, the default) shows
+                // page 4 and streams to it.
                 // The dialog reads the device info first; Start is usable afterwards.
                 AppDriver.OnShown<StartMeasurementForm>(delegate(StartMeasurementForm form)
                 {
@@ -40,6 +39,7 @@ namespace eTuber.Tests
                     AppDriver.Click(form, "_btnStart");
                 });
                 app.Click("_btnStart");
+                Assert.True(AppDriver.WaitFor(() => tabs.SelectedIndex == 4), app.Info);
                 object online = AppDriver.Field<object>(app.Form, "_online");
                 Assert.True(AppDriver.WaitFor(() => Samples(online, 0).Single() > 0), app.Info);
                 List<float> values = Samples(online, 4000);
@@ -48,6 +48,7 @@ namespace eTuber.Tests
                 Assert.True(app.Form.IsMeasuring);
                 app.Click("_btnStart");
                 Assert.True(AppDriver.WaitFor(() => !app.Form.IsMeasuring), app.Info);
+                Assert.Equal(0, tabs.SelectedIndex);
             }
         }
 

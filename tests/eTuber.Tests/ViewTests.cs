@@ -40,6 +40,9 @@ namespace eTuber.Tests
                 // Data rows (3) with the iteration start (1), the time marker (2) and the
                 // iteration end (0) between them; the rows of the iteration are tinted.
                 DataGridView grid = Grid(app);
+                app.Click("_btnView");
+                app.Click("_btnView");
+                Assert.Equal("Measurement data", AppDriver.Field<Control>(AppDriver.Field<object>(app.Form, "_loggerTable"), "_lblTableTitle").Text);
                 Assert.Equal(new[] { 3, 1, 3, 2, 3, 0, 3 }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((DataGridViewTextAndImageCell)r.Cells[0]).ImageIndex));
                 Assert.Equal(Color.White, grid.Rows[0].Cells[4].Style.BackColor);
                 Assert.NotEqual(Color.White, grid.Rows[2].Cells[4].Style.BackColor);
@@ -170,17 +173,22 @@ namespace eTuber.Tests
                 Assert.Equal(new double[] { 25, 50, 25, 0 }, Bars(graph));
                 Assert.Equal(new[] { "1", "2", "1", "0" }, graph.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
 
-                // The first class up to 16 takes 5, 10 and 15 at once.
+                // The first class up to 16 takes 5, 10 and 15 at once; a class added shows at once.
                 AppDriver.OnShown<ConfigForm>(form =>
                 {
                     LoadClassesConfigPage page = AppDriver.Field<List<IConfigPage>>(form, "_pages").OfType<LoadClassesConfigPage>().Single();
+                    AppDriver.Field<ListBox>(form, "_lstCategories").SelectedItem = page.Category;
                     AppDriver.Field<ListBox>(page, "_lstBxClasses").SelectedIndex = 0;
                     AppDriver.Field<TextBox>(page, "_txtBxMax").Text = "16";
+                    AppDriver.Click(page, "_btnAdd");
+                    AppDriver.Field<TextBox>(page, "_txtBxName").Text = "100 - 200";
+                    AppDriver.Field<TextBox>(page, "_txtBxMax").Text = "200";
                     AppDriver.Click(form, "_btnOK");
                 });
                 app.Click("_btnConfig");
-                Assert.Equal(new double[] { 75, 0, 25, 0 }, Bars(graph));
-                Assert.Equal(new[] { "3", "0", "1", "0" }, graph.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
+                Assert.Equal(new double[] { 75, 0, 25, 0, 0 }, Bars(graph));
+                Assert.Equal(new[] { "3", "0", "1", "0", "0" }, graph.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
+                Assert.Equal(5.5, graph.GraphPane.XAxis.Scale.Max);
             }
         }
 
