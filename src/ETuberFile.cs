@@ -21,6 +21,7 @@ namespace eTuber
     private string _filePath = string.Empty;
     protected string _namespacePrefix = string.Empty;
     protected string _prefix = string.Empty;
+    protected string _namespace = null;
 
     /// <summary>
     /// An empty namespacePrefix gives an empty _prefix, so element names are then written and
@@ -39,6 +40,8 @@ namespace eTuber
       
       // register the namespace
       _manager.AddNamespace(_namespacePrefix, "http://www.dorbevel.de");
+      // Elements written with the prefix are in its namespace; without a prefix they have none.
+      _namespace = (_namespacePrefix.Length > 0) ? _manager.LookupNamespace(_namespacePrefix) : null;
 
       _filePath = filePath;
     }
@@ -125,17 +128,17 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "Statistics", null);
+        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "Statistics", _namespace);
         foreach (KeyValuePair<ushort, MeasurementStatistics> current in statistics)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "StatisticsElement", null);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "StatisticsElement", _namespace);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
           xmlAttribute.InnerText = current.Value.Index.ToString();
           xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "name", null);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("name");
           xmlAttribute2.InnerText = current.Value.Identifier;
           xmlNode2.Attributes.Append(xmlAttribute2);
-          XmlNode xmlNode3 = xmlDoc.CreateElement(_prefix, "CountOfMeasurements", null);
+          XmlNode xmlNode3 = xmlDoc.CreateElement(_namespacePrefix, "CountOfMeasurements", _namespace);
           xmlNode3.InnerText = current.Value.CountOfMeasurements.ToString();
           xmlNode2.AppendChild(xmlNode3);
           // A fresh NumberFormatInfo does not follow the thread culture, so 12.5 is written as
@@ -143,10 +146,10 @@ namespace eTuber
           var numberFormat = new NumberFormatInfo {
             NumberDecimalSeparator = "."
           };
-          XmlNode xmlNode4 = xmlDoc.CreateElement(_prefix, "MaxMeasurement", null);
+          XmlNode xmlNode4 = xmlDoc.CreateElement(_namespacePrefix, "MaxMeasurement", _namespace);
           xmlNode4.InnerText = current.Value.MaxMeasurement.ToString(numberFormat);
           xmlNode2.AppendChild(xmlNode4);
-          XmlNode xmlNode5 = xmlDoc.CreateElement(_prefix, "SumOfMeasurements", null);
+          XmlNode xmlNode5 = xmlDoc.CreateElement(_namespacePrefix, "SumOfMeasurements", _namespace);
           xmlNode5.InnerText = current.Value.SumOfMeasurements.ToString(numberFormat);
           xmlNode2.AppendChild(xmlNode5);
           xmlNode.AppendChild(xmlNode2);
@@ -164,17 +167,17 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "PeriodEvents", null);
+        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "PeriodEvents", _namespace);
         foreach (KeyValuePair<ushort, PeriodEvent> current in periodEvents)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "Event", null);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
           xmlAttribute.InnerText = current.Key.ToString();
           xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "from", null);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("from");
           xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.From, "yyyy-MM-ddTHH:mm:ss.fff");
           xmlNode2.Attributes.Append(xmlAttribute2);
-          XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute(_prefix, "to", null);
+          XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute("to");
           xmlAttribute3.InnerText = XmlConvert.ToString(current.Value.To, "yyyy-MM-ddTHH:mm:ss.fff");
           xmlNode2.Attributes.Append(xmlAttribute3);
           xmlNode.AppendChild(xmlNode2);
@@ -189,14 +192,14 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_prefix, "SingleEvents", null);
+        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "SingleEvents", _namespace);
         foreach (KeyValuePair<ushort, SingleEvent> current in singleEvents)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_prefix, "Event", null);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute(_prefix, "index", null);
+          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
+          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
           xmlAttribute.InnerText = current.Key.ToString();
           xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute(_prefix, "timestamp", null);
+          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("timestamp");
           xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.Timestamp, "yyyy-MM-ddTHH:mm:ss.fff");
           xmlNode2.Attributes.Append(xmlAttribute2);
           xmlNode.AppendChild(xmlNode2);
@@ -235,23 +238,29 @@ namespace eTuber
           }
           var xmlDocument = new XmlDocument();
           var xmlTextReader = new XmlTextReader(_filePath);
-          // A file containing a DTD makes Load throw, and the whole read then returns false.
-          xmlTextReader.DtdProcessing = DtdProcessing.Prohibit;
-          xmlTextReader.XmlResolver = null;
-          xmlDocument.Load(xmlTextReader);
+          try
+          {
+            // A file containing a DTD makes Load throw, and the whole read then returns false.
+            xmlTextReader.DtdProcessing = DtdProcessing.Prohibit;
+            xmlTextReader.XmlResolver = null;
+            xmlDocument.Load(xmlTextReader);
+          }
+          finally
+          {
+            xmlTextReader.Close();
+          }
           GetMeasurementInfo(xmlDocument, out loggerName, out seriesIdentifier, out seriesTimestamp);
           GetStatisticsInfo(xmlDocument, out statistics);
           if (enablePeriodEvents)
           {
-            // If the table had no rows, from is still DateTime.MinValue here and no event time is
-            // earlier, so only to can move.
+            // If the table had no rows, from is still DateTime.MinValue here; the events then set
+            // it.
             GetPeriodEventsInfo(xmlDocument, out periodEvents, ref from, ref to);
           }
           if (enableSingleEvents)
           {
             GetSingleEventsInfo(xmlDocument, out singleEvents, ref from, ref to);
           }
-          xmlTextReader.Close();
           return true;
         }
         catch (Exception)
@@ -309,7 +318,7 @@ namespace eTuber
         };
         // The path starts at the document, so the root must be named NewDataSet; any other root
         // yields an empty dictionary, not an error.
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/Statistics/StatisticsElement", _manager);
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "Statistics/" + _prefix + "StatisticsElement", _manager);
         foreach (XmlNode xmlNode in xmlNodeList)
         {
           // Elements without an index or a name are skipped.
@@ -399,7 +408,7 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/PeriodEvents/Event", _manager);
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "PeriodEvents/" + _prefix + "Event", _manager);
         foreach (XmlNode xmlNode in xmlNodeList)
         {
           if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["from"] != null && xmlNode.Attributes["from"].Value.Length > 0 && xmlNode.Attributes["to"] != null && xmlNode.Attributes["to"].Value.Length > 0)
@@ -432,7 +441,7 @@ namespace eTuber
             {
               // A repeated index throws here, and ReadFile then returns false.
               periodEvents.Add(num, new PeriodEvent(num, true, dateTime, dateTime2));
-              if (dateTime < minFrom)
+              if (dateTime < minFrom || minFrom == DateTime.MinValue)
               {
                 minFrom = dateTime;
               }
@@ -458,7 +467,7 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes(_prefix + "NewDataSet/SingleEvents/Event", _manager);
+        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "SingleEvents/" + _prefix + "Event", _manager);
         foreach (XmlNode xmlNode in xmlNodeList)
         {
           if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["timestamp"] != null && xmlNode.Attributes["timestamp"].Value.Length > 0)
@@ -482,7 +491,7 @@ namespace eTuber
             if (num > 0 && dateTime != DateTime.MinValue)
             {
               singleEvents.Add(num, new SingleEvent(num, true, dateTime));
-              if (dateTime < minFrom)
+              if (dateTime < minFrom || minFrom == DateTime.MinValue)
               {
                 minFrom = dateTime;
               }

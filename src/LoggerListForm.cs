@@ -556,14 +556,14 @@ namespace eTuber
         /// <param name="args">Eventargs - deliver discover port result information</param>
         public void OnPortDiscoveryResult(object source, iWrapPortDiscoveryResultEventArgs args)
         {
-            if (_progressForm.Visible)
+            // Queued to this form, so a search that ends before the dialog is shown still closes
+            // it: the close then runs in the dialog's own message loop.
+            MethodInvoker invoker = () =>
             {
-                MethodInvoker invoker = () =>
-                {
+                if (_progressForm.Visible)
                     _progressForm.Close();
-                };
-                _progressForm.BeginInvoke(invoker);       
-            }
+            };
+            BeginInvoke(invoker);
 
             BeginInvoke(new MethodInvoker(() =>                     
                 {

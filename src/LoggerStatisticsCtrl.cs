@@ -40,9 +40,6 @@ namespace eTuber
             _statisticDataGraphCtrlHandler.CreateDiagram();
             _statisticDataGraphCtrlHandler.ClearControl();
             _statisticDataGraphCtrlHandler.ShowAxes = false;
-            // The count labels lie behind everything (ZOrder.H_BehindAll), so the chart area gets
-            // no fill of its own that would hide them; the white pane shows through.
-            _graphCtrl.GraphPane.Chart.Fill.IsVisible = false;
         }
 
         /// <summary>

@@ -134,9 +134,10 @@ namespace eTuber
                             int valueCount = 0;
                             foreach (DataGridViewColumn column in this._dataGrid.Columns)
                             {
-                                // Every column, including the hidden ones, is written as text.
-                                // Cells are matched to columns by position.
-                                newRow[column.HeaderText.ToString()] = selectedRow.Cells[valueCount].Value.ToString();
+                                // Every column, including the hidden ones, is written with its
+                                // typed value, so an empty cell stays empty. Cells are matched to
+                                // columns by position.
+                                newRow[column.HeaderText.ToString()] = selectedRow.Cells[valueCount].Value;
                                 valueCount++;
                             }
 
@@ -492,7 +493,7 @@ namespace eTuber
             {
                 // Only rows with a timestamp get an entry, so the number of DataRow entries can be
                 // less than the number of rows.
-                if (row[4] != null)
+                if (row[4] != DBNull.Value)
                 {
                     pairTimestamp = Convert.ToDateTime(row[4]);
                     timestamps.Add(new KeyValuePair<DateTime, TuberLogTimestampIdentifier>(pairTimestamp, TuberLogTimestampIdentifier.DataRow));

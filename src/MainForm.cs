@@ -1031,10 +1031,10 @@ namespace eTuber
         /// <param name="e"></param>
         private void OnFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
-            // store window bounds
+            // store window bounds; a minimized or maximized window stores its normal bounds
             eTuber.Configuration.MainFormConfiguration configSection = null;
             configSection = ConfigManager.GetSection<eTuber.Configuration.MainFormConfiguration>("MainForm");
-            configSection.WindowBounds = this.Bounds;
+            configSection.WindowBounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
             // write back to file
             ConfigManager.Save();
         }
@@ -2145,10 +2145,10 @@ namespace eTuber
                 if (DateTime.Now < _measurementEnd)
                 {
                     // Example: end 12:00:00, now 11:58:30 gives 0 hours, 1 minute and 30 seconds
-                    // as the format arguments.
+                    // as the format arguments; whole days count as hours.
                     TimeSpan ts = _measurementEnd.Subtract(DateTime.Now);
                     SetState(String.Format(LocalizationManager.GetString("CommStartMeasurementSuccess", ResourceKey),
-                                            ts.Hours, ts.Minutes, ts.Seconds), Color.Black);
+                                            (int)ts.TotalHours, ts.Minutes, ts.Seconds), Color.Black);
                 }
                 else
                 {

@@ -213,8 +213,11 @@ namespace eTuber
             if (e.KeyCode == Keys.Return)
             {
                 ((IAppInfo)Owner).SetState(string.Empty, System.Drawing.Color.Black);
-                StartMeasurement();
-                Close();
+                if (AreSettingsValid())
+                {
+                    StartMeasurement();
+                    Close();
+                }
             }
         }
 
@@ -228,8 +231,13 @@ namespace eTuber
             if (e.KeyCode == Keys.Return)
             {
                 ((IAppInfo)Owner).SetState(string.Empty, System.Drawing.Color.Black);
-                StartMeasurement();
-                Close();
+                // The picker still has the focus, so it is validated here as a click on Start would.
+                ValidateChildren();
+                if (AreSettingsValid())
+                {
+                    StartMeasurement();
+                    Close();
+                }
             }
         }
 
@@ -735,6 +743,7 @@ namespace eTuber
             this._pickerMeasDuration.Size = new System.Drawing.Size(453, 29);
             this._pickerMeasDuration.TabIndex = 5;
             this._pickerMeasDuration.Validating += new System.ComponentModel.CancelEventHandler(this.OnValidateMeasDuration);
+            this._pickerMeasDuration.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnKeyDownDuration);
             // 
             // _lblThreshold
             // 

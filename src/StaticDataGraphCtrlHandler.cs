@@ -250,7 +250,7 @@ namespace eTuber
                 // in an already listed name is therefore not appended.
                 if (!YAxisTitle.Contains(yAxisEntry.Key))
                 {
-                    if (YAxisTitle.Length > 0)
+                    if (sb.Length > 0)
                         sb.Append(", ");
                     sb.Append(yAxisEntry.Key);
                 }
@@ -324,6 +324,10 @@ namespace eTuber
                     DateTime rerefDT = DateTime.MinValue;
                     foreach (DataRow dr in selectedItems)
                     {
+                        // A row without a timestamp has no place on the time axis.
+                        if (dr[4].Equals(DBNull.Value))
+                            continue;
+
                         // The first selected row sets the reference, so the ordering of
                         // selectedItems decides where zero lies. With a date range the rows are
                         // sorted by Columns[1]. Without one they come in table order.
@@ -350,6 +354,9 @@ namespace eTuber
                 {
                     foreach (DataRow dr in selectedItems)
                     {
+                        if (dr[4].Equals(DBNull.Value))
+                            continue;
+
                         DateTime timeStamp = (DateTime)dr[4];
 
                         for (int j = 0; j < valueColumns; ++j)

@@ -39,18 +39,22 @@ namespace eTuber
 
       _graphCtrl.GraphPane.BarSettings.Type = BarType.Overlay;
 
+      // This leaves 20 % headroom above the tallest bar so its label stays inside the chart.
+      _graphCtrl.GraphPane.YAxis.Scale.MaxGrace = 0.2;
     }
 
     public void DrawData(List<LoadClass> loadClasses)
     {
       // The scale must be recalculated and the control refreshed before the labels are placed,
-      // because the label positions are derived from the current scale.
+      // because the label positions are derived from the current scale. The labels and axis
+      // texts are then drawn by one more repaint.
       ClearControl();
       ShowAxes = true;
       DrawBars(loadClasses);
       _graphCtrl.AxisChange();
       _graphCtrl.Refresh();
       DrawLabelsAndAxes(loadClasses);
+      _graphCtrl.Invalidate();
     }
 
     /// <summary>
@@ -85,8 +89,6 @@ namespace eTuber
     {
       List<string> xAxisLabels = new List<string>();
 
-      // This leaves 20 % headroom above the tallest bar so its label stays inside the chart.
-      _graphCtrl.GraphPane.YAxis.Scale.MaxGrace = 0.2;
       for (int loop = 0; loop < loadClasses.Count; loop++)
       {
         // The bar top is moved 15 pixels up and converted back to scale coordinates, so the count
@@ -98,7 +100,7 @@ namespace eTuber
         // The text axis places points at ordinal positions starting at 1, so label positions are
         // loop + 1 rather than the X values of the points.
         TextObj label = new TextObj(string.Format(_barLabelFormat, loadClasses[loop].CntOfMeasurements), loop + 1, yCoord, CoordType.AxisXYScale, AlignH.Center, AlignV.Center);
-        label.ZOrder = ZOrder.H_BehindAll;
+        label.ZOrder = ZOrder.A_InFront;
         label.FontSpec.Border.IsVisible = false;
         label.FontSpec.Fill.IsVisible = false;
         _graphCtrl.GraphPane.GraphObjList.Add(label);

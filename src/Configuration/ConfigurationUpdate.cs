@@ -51,8 +51,8 @@ namespace eTuber.Configuration
 									found = true;
 									MergeIdentificationAttribute(sourceNode.Attributes, newNode.Attributes,
 										ref newXml);
-									// The entry keeps every attribute of the earlier file that the new
-									// file lacks; values already in the new file are kept.
+									// The entry takes every attribute of the earlier file, so the
+									// user's values, such as Enabled, are kept.
 									MergeAttributeLists(sourceNode.Attributes, newNode.Attributes, ref newXml);
 									break;
 								}
@@ -119,7 +119,8 @@ namespace eTuber.Configuration
 			}
 
 			/// <summary>
-			/// Adds every source attribute the target lacks, keeping values already in the target.
+			/// Copies every source attribute to the target: a missing one is added, one already in the
+			/// target takes the source's value.
 			/// </summary>
 			private void MergeAttributeLists(
 				XmlAttributeCollection sourceAttributes, XmlAttributeCollection newAttributes,
@@ -136,6 +137,7 @@ namespace eTuber.Configuration
 							if (newAttribute.Name == attName)
 							{
 								found = true;
+								newAttribute.Value = sourceAttribute.Value;
 								break;
 							}
 						}

@@ -78,6 +78,13 @@ namespace eTuber.Tests
                 app.Click("_btnStart");
                 Assert.True(AppDriver.WaitFor(() => app.Info == "Measurement stopped."), app.Info);
                 Assert.False(app.Form.RunMeasCountdown);
+
+                // Started elsewhere for 30 hours: whole days count as hours in the remaining time.
+                Dorbevel.Logger.Communication.Devices.DeviceRegistry.Devices.Single(d => d.Name == "eTuber-COM-7007").StartMeasurement(TimeSpan.FromHours(30), "long run");
+                SelectLogger(app, "eTuber-COM-7007");
+                Assert.True(AppDriver.WaitFor(() => app.Info.StartsWith("Measurement running, remaining time 29:59:5"), 3000), app.Info);
+                app.Click("_btnStart");
+                Assert.True(AppDriver.WaitFor(() => app.Info == "Measurement stopped."), app.Info);
             }
         }
 
@@ -99,10 +106,12 @@ namespace eTuber.Tests
                     f.ValidateChildren();
                     AppDriver.Click(f, "_btnStart");
                     errors.Add(provider.GetError(threshold));
+                    // Return in the comment box is refused as Start is.
+                    AppDriver.Call(AppDriver.Field<TextBox>(f, "_txtBxComment"), "OnKeyDown", new KeyEventArgs(Keys.Return));
                     threshold.Text = "10";
                     duration.Value = new DateTime(2000, 1, 1, 16, 40, 1);
-                    f.ValidateChildren();
-                    AppDriver.Click(f, "_btnStart");
+                    // Return in the picker validates it first, as leaving it for Start does.
+                    AppDriver.Call(duration, "OnKeyDown", new KeyEventArgs(Keys.Return));
                     errors.Add(provider.GetError(duration));
                     duration.Value = new DateTime(2000, 1, 1, 16, 40, 0);
                     f.ValidateChildren();

@@ -102,6 +102,63 @@ namespace eTuber.Tests
             }
         }
 
+        [Fact]
+        public void PortSearchThatEndsAtOnceClosesItsDialog()
+        {
+            // A PC without serial ports: the search for the iWrap module ends before its dialog shows.
+            string devices = Path.Combine(Path.GetTempPath(), "etuber-tests", "no-serial-ports.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(devices));
+            File.WriteAllText(devices, "<Devices><Radio name=\"SimRadio-A (primary)\" primary=\"true\" /><Logger name=\"eTuber-BT-0815\" serial=\"0815\" comm=\"Bluetooth\" address=\"00:07:80:4A:08:15\" paired=\"true\" remembered=\"true\" answering=\"true\" /></Devices>");
+            UseDevices(devices);
+            try
+            {
+                using (AppDriver app = new AppDriver())
+                using (Timer watcher = new Timer())
+                {
+                    // The dialog is closed here if it is still open after 5 s; the list once it shows the
+                    // logger, or after 20 s.
+                    bool leftOpen = false;
+                    bool listed = false;
+                    DateTime end = DateTime.Now.AddSeconds(5);
+                    watcher.Interval = 100;
+                    watcher.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.OfType<Dorbevel.Control.ProgressForm>().FirstOrDefault(f => f.Visible);
+                        LoggerListForm list = Application.OpenForms.OfType<LoggerListForm>().FirstOrDefault(f => f.Visible);
+                        if ((dialog != null) && (DateTime.Now > end))
+                        {
+                            leftOpen = true;
+                            dialog.Close();
+                        }
+                        else if ((dialog == null) && (list != null)
+                                 && ((listed = AppDriver.Field<ListView>(list, "_listViewLoggers").Items.ContainsKey("eTuber-BT-0815")) || (DateTime.Now > end.AddSeconds(15))))
+                        {
+                            watcher.Stop();
+                            list.Close();
+                        }
+                    };
+                    watcher.Start();
+                    app.Click("_btnSelect");
+                    Assert.False(leftOpen);
+                    Assert.True(listed);
+                }
+            }
+            finally
+            {
+                UseDevices(null);
+            }
+        }
+
+        /// <summary>
+        /// Lets the simulated devices be read anew from that file (null: the default one).
+        /// </summary>
+        private static void UseDevices(string file)
+        {
+            Environment.SetEnvironmentVariable("ETUBER_DEVICES", file);
+            typeof(Dorbevel.Logger.Communication.Devices.DeviceRegistry).GetField("_devices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Assert.NotNull(Dorbevel.Logger.Communication.Devices.DeviceRegistry.SerialPorts);
+        }
+
         /// <summary>
         /// Opens the logger list with Select, waits for its search and runs the action on it; the
         /// list is closed afterwards when the action left it open. A failure inside is rethrown here.

@@ -156,13 +156,14 @@ namespace eTuber.Tests
                 string folder = Path.Combine(app.Folder, "upgrade");
                 Directory.CreateDirectory(Path.Combine(folder, "0.0"));
                 File.WriteAllText(Path.Combine(folder, "0.0", "user.config"),
-                    "<configuration><CommTypes><Types><add Name=\"Com\" Enabled=\"true\"/><add Name=\"USB2\" Enabled=\"true\"/></Types></CommTypes></configuration>");
+                    "<configuration><CommTypes><Types><add Name=\"Com\" Enabled=\"false\"/><add Name=\"USB2\" Enabled=\"true\"/></Types></CommTypes></configuration>");
                 ConfigManager.SettingsDirectory = folder;
                 app.Start();
 
                 CommTypeElementCollection types = ConfigManager.GetSection<CommTypesConfiguration>("CommTypes").CommTypes;
                 Assert.True(types.Exists("USB2") && types["USB2"].Enabled);
-                Assert.True(types["Com"].Enabled && types["Bluetooth"].Enabled);
+                // The user's value wins over the shipped one; entries the earlier file lacks keep theirs.
+                Assert.True(!types["Com"].Enabled && types["Bluetooth"].Enabled);
                 Assert.Matches("(?i)<add Name=\"USB2\" Enabled=\"true\"", File.ReadAllText(UserFile));
             }
         }

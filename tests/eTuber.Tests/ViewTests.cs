@@ -128,7 +128,8 @@ namespace eTuber.Tests
         {
             using (AppDriver app = new AppDriver())
             {
-                Open(app, HandMadeFile(app));
+                // Data row 2 has no Force value.
+                Open(app, HandMadeFile(app, table => table.Rows[1][6] = DBNull.Value));
                 // View: graph -> statistics -> table.
                 app.Click("_btnView");
                 app.Click("_btnView");
@@ -148,6 +149,11 @@ namespace eTuber.Tests
 
                 Assert.Equal(Color.Black, app.InfoColor);
                 Assert.Equal(selected, grid.Rows.Cast<DataGridViewRow>().Select(Cells));
+
+                // A data row without its timestamp gets no row of its own and breaks nothing.
+                Open(app, HandMadeFile(app, table => table.Rows[1][4] = DBNull.Value));
+                Assert.Equal(Color.Green, app.InfoColor);
+                Assert.Equal(3, grid.Rows.Cast<DataGridViewRow>().Count(r => ((DataGridViewTextAndImageCell)r.Cells[0]).ImageIndex == 3));
             }
         }
 
@@ -172,6 +178,10 @@ namespace eTuber.Tests
                 Assert.Equal(new[] { "0 - 10", "10 - 20", "20 - 40", "40 - 100" }, graph.GraphPane.XAxis.Scale.TextLabels);
                 Assert.Equal(new double[] { 25, 50, 25, 0 }, Bars(graph));
                 Assert.Equal(new[] { "1", "2", "1", "0" }, graph.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
+                // The count labels are painted over the chart's fill.
+                GraphPane bare = graph.GraphPane.Clone();
+                bare.GraphObjList.Clear();
+                Assert.True(ChartDiffers(graph.GraphPane, bare));
 
                 // The first class up to 16 takes 5, 10 and 15 at once; a class added shows at once.
                 AppDriver.OnShown<ConfigForm>(form =>
@@ -189,6 +199,27 @@ namespace eTuber.Tests
                 Assert.Equal(new double[] { 75, 0, 25, 0, 0 }, Bars(graph));
                 Assert.Equal(new[] { "3", "0", "1", "0", "0" }, graph.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
                 Assert.Equal(5.5, graph.GraphPane.XAxis.Scale.Max);
+            }
+        }
+
+        private static bool ChartDiffers(GraphPane pane, GraphPane other)
+        {
+            using (Bitmap image = pane.GetImage())
+            using (Bitmap otherImage = other.GetImage())
+            {
+                RectangleF chart = pane.Chart.Rect;
+                chart.Offset(-pane.Rect.X, -pane.Rect.Y);
+                for (int x = (int)chart.Left + 1; x < (int)chart.Right - 1; x++)
+                {
+                    for (int y = (int)chart.Top + 1; y < (int)chart.Bottom - 1; y++)
+                    {
+                        if (image.GetPixel(x, y) != otherImage.GetPixel(x, y))
+                        {
+                            return true;
+                        }
+                    }
+                }
+                return false;
             }
         }
 
@@ -287,9 +318,10 @@ namespace eTuber.Tests
 
         /// <summary>
         /// Writes an eTuber file: rows every 10 s from Start with Load 5, 10, 15, 35 and Force, the
-        /// iteration 1 from 10:00:05 to 10:00:25 and the time marker 1 at 10:00:15.
+        /// iteration 1 from 10:00:05 to 10:00:25 and the time marker 1 at 10:00:15; change may alter
+        /// the rows first.
         /// </summary>
-        private static string HandMadeFile(AppDriver app)
+        private static string HandMadeFile(AppDriver app, Action<DataTable> change = null)
         {
             DataTable table = CSVConverter.CreateTable(new string[] { "Load", "Force" });
             double[] load = { 5, 10, 15, 35 };
@@ -304,6 +336,10 @@ namespace eTuber.Tests
             iterations[1] = new PeriodEvent(1, true, Start.AddSeconds(5), Start.AddSeconds(25));
             Dictionary<ushort, SingleEvent> markers = new Dictionary<ushort, SingleEvent>();
             markers[1] = new SingleEvent(1, true, Start.AddSeconds(15));
+            if (change != null)
+            {
+                change(table);
+            }
             string path = Path.Combine(app.Folder, "hand-made.xml");
             Assert.True(new ETuberFile(String.Empty, path).CreateFile(table, "Hand-made", "1", Start, statistics, iterations, markers));
             return path;

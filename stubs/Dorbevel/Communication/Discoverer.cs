@@ -421,8 +421,8 @@ namespace Dorbevel.Logger.Communication
             try
             {
                 List<string> ports = DeviceRegistry.SerialPorts;
-                // opening the ports takes a moment (and lets the progress dialog come up)
-                if (!Sleep(600))
+                // opening the ports takes a moment; without ports the search ends at once
+                if (ports.Count > 0 && !Sleep(600))
                 {
                     return;
                 }
