@@ -150,7 +150,8 @@ namespace eTuber.Tests
         }
 
         /// <summary>
-        /// Lets the simulated devices be read anew from that file (null: the default one).
+        /// Lets the simulated devices be read anew from that file (null: the default one). They are
+        /// read here at once, so a search started later does not spend its time reading them.
         /// </summary>
         private static void UseDevices(string file)
         {
