@@ -102,19 +102,19 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("LoggerName");
-        xmlAttribute.InnerText = loggerName;
-        node.Attributes.Append(xmlAttribute);
+        XmlAttribute loggerNameAttribute = xmlDoc.CreateAttribute("LoggerName");
+        loggerNameAttribute.InnerText = loggerName;
+        node.Attributes.Append(loggerNameAttribute);
 
-        XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("MeasurementSeriesIdentifier");
-        xmlAttribute2.InnerText = seriesIdentifier;
-        node.Attributes.Append(xmlAttribute2);
+        XmlAttribute seriesIdentifierAttribute = xmlDoc.CreateAttribute("MeasurementSeriesIdentifier");
+        seriesIdentifierAttribute.InnerText = seriesIdentifier;
+        node.Attributes.Append(seriesIdentifierAttribute);
 
-        XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute("MeasurementSeriesTimestamp");
+        XmlAttribute seriesTimestampAttribute = xmlDoc.CreateAttribute("MeasurementSeriesTimestamp");
         // Seconds precision only, so milliseconds of the series timestamp are lost on a round
         // trip, unlike the event times.
-        xmlAttribute3.InnerText = XmlConvert.ToString(seriesTimestamp, "yyyy-MM-ddTHH:mm:ss");
-        node.Attributes.Append(xmlAttribute3);
+        seriesTimestampAttribute.InnerText = XmlConvert.ToString(seriesTimestamp, "yyyy-MM-ddTHH:mm:ss");
+        node.Attributes.Append(seriesTimestampAttribute);
       }
     }
 
@@ -128,33 +128,33 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "Statistics", _namespace);
+        XmlNode statisticsNode = xmlDoc.CreateElement(_namespacePrefix, "Statistics", _namespace);
         foreach (KeyValuePair<ushort, MeasurementStatistics> current in statistics)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "StatisticsElement", _namespace);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
-          xmlAttribute.InnerText = current.Value.Index.ToString();
-          xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("name");
-          xmlAttribute2.InnerText = current.Value.Identifier;
-          xmlNode2.Attributes.Append(xmlAttribute2);
-          XmlNode xmlNode3 = xmlDoc.CreateElement(_namespacePrefix, "CountOfMeasurements", _namespace);
-          xmlNode3.InnerText = current.Value.CountOfMeasurements.ToString();
-          xmlNode2.AppendChild(xmlNode3);
+          XmlNode elementNode = xmlDoc.CreateElement(_namespacePrefix, "StatisticsElement", _namespace);
+          XmlAttribute indexAttribute = xmlDoc.CreateAttribute("index");
+          indexAttribute.InnerText = current.Value.Index.ToString();
+          elementNode.Attributes.Append(indexAttribute);
+          XmlAttribute nameAttribute = xmlDoc.CreateAttribute("name");
+          nameAttribute.InnerText = current.Value.Identifier;
+          elementNode.Attributes.Append(nameAttribute);
+          XmlNode countNode = xmlDoc.CreateElement(_namespacePrefix, "CountOfMeasurements", _namespace);
+          countNode.InnerText = current.Value.CountOfMeasurements.ToString();
+          elementNode.AppendChild(countNode);
           // A fresh NumberFormatInfo does not follow the thread culture, so 12.5 is written as
           // "12.5" even where the UI uses a comma; GetStatisticsInfo parses with the same format.
           var numberFormat = new NumberFormatInfo {
             NumberDecimalSeparator = "."
           };
-          XmlNode xmlNode4 = xmlDoc.CreateElement(_namespacePrefix, "MaxMeasurement", _namespace);
-          xmlNode4.InnerText = current.Value.MaxMeasurement.ToString(numberFormat);
-          xmlNode2.AppendChild(xmlNode4);
-          XmlNode xmlNode5 = xmlDoc.CreateElement(_namespacePrefix, "SumOfMeasurements", _namespace);
-          xmlNode5.InnerText = current.Value.SumOfMeasurements.ToString(numberFormat);
-          xmlNode2.AppendChild(xmlNode5);
-          xmlNode.AppendChild(xmlNode2);
+          XmlNode maxNode = xmlDoc.CreateElement(_namespacePrefix, "MaxMeasurement", _namespace);
+          maxNode.InnerText = current.Value.MaxMeasurement.ToString(numberFormat);
+          elementNode.AppendChild(maxNode);
+          XmlNode sumNode = xmlDoc.CreateElement(_namespacePrefix, "SumOfMeasurements", _namespace);
+          sumNode.InnerText = current.Value.SumOfMeasurements.ToString(numberFormat);
+          elementNode.AppendChild(sumNode);
+          statisticsNode.AppendChild(elementNode);
         }
-        node.AppendChild(xmlNode);
+        node.AppendChild(statisticsNode);
       }
     }
 
@@ -167,22 +167,22 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "PeriodEvents", _namespace);
+        XmlNode eventsNode = xmlDoc.CreateElement(_namespacePrefix, "PeriodEvents", _namespace);
         foreach (KeyValuePair<ushort, PeriodEvent> current in periodEvents)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
-          xmlAttribute.InnerText = current.Key.ToString();
-          xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("from");
-          xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.From, "yyyy-MM-ddTHH:mm:ss.fff");
-          xmlNode2.Attributes.Append(xmlAttribute2);
-          XmlAttribute xmlAttribute3 = xmlDoc.CreateAttribute("to");
-          xmlAttribute3.InnerText = XmlConvert.ToString(current.Value.To, "yyyy-MM-ddTHH:mm:ss.fff");
-          xmlNode2.Attributes.Append(xmlAttribute3);
-          xmlNode.AppendChild(xmlNode2);
+          XmlNode eventNode = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
+          XmlAttribute indexAttribute = xmlDoc.CreateAttribute("index");
+          indexAttribute.InnerText = current.Key.ToString();
+          eventNode.Attributes.Append(indexAttribute);
+          XmlAttribute fromAttribute = xmlDoc.CreateAttribute("from");
+          fromAttribute.InnerText = XmlConvert.ToString(current.Value.From, "yyyy-MM-ddTHH:mm:ss.fff");
+          eventNode.Attributes.Append(fromAttribute);
+          XmlAttribute toAttribute = xmlDoc.CreateAttribute("to");
+          toAttribute.InnerText = XmlConvert.ToString(current.Value.To, "yyyy-MM-ddTHH:mm:ss.fff");
+          eventNode.Attributes.Append(toAttribute);
+          eventsNode.AppendChild(eventNode);
         }
-        node.AppendChild(xmlNode);
+        node.AppendChild(eventsNode);
       }
     }
 
@@ -192,19 +192,19 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNode xmlNode = xmlDoc.CreateElement(_namespacePrefix, "SingleEvents", _namespace);
+        XmlNode eventsNode = xmlDoc.CreateElement(_namespacePrefix, "SingleEvents", _namespace);
         foreach (KeyValuePair<ushort, SingleEvent> current in singleEvents)
         {
-          XmlNode xmlNode2 = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
-          XmlAttribute xmlAttribute = xmlDoc.CreateAttribute("index");
-          xmlAttribute.InnerText = current.Key.ToString();
-          xmlNode2.Attributes.Append(xmlAttribute);
-          XmlAttribute xmlAttribute2 = xmlDoc.CreateAttribute("timestamp");
-          xmlAttribute2.InnerText = XmlConvert.ToString(current.Value.Timestamp, "yyyy-MM-ddTHH:mm:ss.fff");
-          xmlNode2.Attributes.Append(xmlAttribute2);
-          xmlNode.AppendChild(xmlNode2);
+          XmlNode eventNode = xmlDoc.CreateElement(_namespacePrefix, "Event", _namespace);
+          XmlAttribute indexAttribute = xmlDoc.CreateAttribute("index");
+          indexAttribute.InnerText = current.Key.ToString();
+          eventNode.Attributes.Append(indexAttribute);
+          XmlAttribute timestampAttribute = xmlDoc.CreateAttribute("timestamp");
+          timestampAttribute.InnerText = XmlConvert.ToString(current.Value.Timestamp, "yyyy-MM-ddTHH:mm:ss.fff");
+          eventNode.Attributes.Append(timestampAttribute);
+          eventsNode.AppendChild(eventNode);
         }
-        node.AppendChild(xmlNode);
+        node.AppendChild(eventsNode);
       }
     }
 
@@ -318,30 +318,30 @@ namespace eTuber
         };
         // The path starts at the document, so the root must be named NewDataSet; any other root
         // yields an empty dictionary, not an error.
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "Statistics/" + _prefix + "StatisticsElement", _manager);
-        foreach (XmlNode xmlNode in xmlNodeList)
+        XmlNodeList elementNodes = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "Statistics/" + _prefix + "StatisticsElement", _manager);
+        foreach (XmlNode elementNode in elementNodes)
         {
           // Elements without an index or a name are skipped.
-          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["name"] != null && xmlNode.Attributes["name"].Value.Length > 0)
+          if (elementNode.Attributes["index"] != null && elementNode.Attributes["index"].Value.Length > 0 && elementNode.Attributes["name"] != null && elementNode.Attributes["name"].Value.Length > 0)
           {
-            ushort num = 0;
+            ushort index = 0;
             try
             {
               // An unparseable index, or one above 65535, falls back to 0.
-              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+              index = ushort.Parse(elementNode.Attributes["index"].Value);
             }
             catch (Exception)
             {
             }
-            MeasurementStatistics measurementStatistics = new MeasurementStatistics(num, xmlNode.Attributes["name"].Value);
-            XmlNode xmlNode2 = xmlNode.SelectSingleNode(_prefix + "CountOfMeasurements", _manager);
+            MeasurementStatistics measurementStatistics = new MeasurementStatistics(index, elementNode.Attributes["name"].Value);
+            XmlNode countNode = elementNode.SelectSingleNode(_prefix + "CountOfMeasurements", _manager);
             // A value that fails to parse leaves whatever the MeasurementStatistics constructor
             // set.
-            if (xmlNode2 != null)
+            if (countNode != null)
             {
               try
               {
-                measurementStatistics.CountOfMeasurements = ulong.Parse(xmlNode2.InnerText.Trim(new char[]
+                measurementStatistics.CountOfMeasurements = ulong.Parse(countNode.InnerText.Trim(new char[]
                 {
                   '\r',
                   '\n',
@@ -353,12 +353,12 @@ namespace eTuber
               {
               }
             }
-            XmlNode xmlNode3 = xmlNode.SelectSingleNode(_prefix + "MaxMeasurement", _manager);
-            if (xmlNode3 != null)
+            XmlNode maxNode = elementNode.SelectSingleNode(_prefix + "MaxMeasurement", _manager);
+            if (maxNode != null)
             {
               try
               {
-                measurementStatistics.MaxMeasurement = double.Parse(xmlNode3.InnerText.Trim(new char[]
+                measurementStatistics.MaxMeasurement = double.Parse(maxNode.InnerText.Trim(new char[]
                 {
                   '\r',
                   '\n',
@@ -370,12 +370,12 @@ namespace eTuber
               {
               }
             }
-            XmlNode xmlNode4 = xmlNode.SelectSingleNode(_prefix + "SumOfMeasurements", _manager);
-            if (xmlNode4 != null)
+            XmlNode sumNode = elementNode.SelectSingleNode(_prefix + "SumOfMeasurements", _manager);
+            if (sumNode != null)
             {
               try
               {
-                measurementStatistics.SumOfMeasurements = double.Parse(xmlNode4.InnerText.Trim(new char[]
+                measurementStatistics.SumOfMeasurements = double.Parse(sumNode.InnerText.Trim(new char[]
                 {
                   '\r',
                   '\n',
@@ -408,46 +408,46 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "PeriodEvents/" + _prefix + "Event", _manager);
-        foreach (XmlNode xmlNode in xmlNodeList)
+        XmlNodeList eventNodes = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "PeriodEvents/" + _prefix + "Event", _manager);
+        foreach (XmlNode eventNode in eventNodes)
         {
-          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["from"] != null && xmlNode.Attributes["from"].Value.Length > 0 && xmlNode.Attributes["to"] != null && xmlNode.Attributes["to"].Value.Length > 0)
+          if (eventNode.Attributes["index"] != null && eventNode.Attributes["index"].Value.Length > 0 && eventNode.Attributes["from"] != null && eventNode.Attributes["from"].Value.Length > 0 && eventNode.Attributes["to"] != null && eventNode.Attributes["to"].Value.Length > 0)
           {
-            ushort num = 0;
-            DateTime dateTime = DateTime.MinValue;
-            DateTime dateTime2 = DateTime.MinValue;
+            ushort index = 0;
+            DateTime from = DateTime.MinValue;
+            DateTime to = DateTime.MinValue;
             try
             {
-              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+              index = ushort.Parse(eventNode.Attributes["index"].Value);
             }
             catch (Exception)
             {
             }
             try
             {
-              dateTime = DateTime.Parse(xmlNode.Attributes["from"].Value);
+              from = DateTime.Parse(eventNode.Attributes["from"].Value);
             }
             catch (Exception)
             {
             }
             try
             {
-              dateTime2 = DateTime.Parse(xmlNode.Attributes["to"].Value);
+              to = DateTime.Parse(eventNode.Attributes["to"].Value);
             }
             catch (Exception)
             {
             }
-            if (num > 0 && dateTime != DateTime.MinValue && dateTime2 != DateTime.MinValue)
+            if (index > 0 && from != DateTime.MinValue && to != DateTime.MinValue)
             {
               // A repeated index throws here, and ReadFile then returns false.
-              periodEvents.Add(num, new PeriodEvent(num, true, dateTime, dateTime2));
-              if (dateTime < minFrom || minFrom == DateTime.MinValue)
+              periodEvents.Add(index, new PeriodEvent(index, true, from, to));
+              if (from < minFrom || minFrom == DateTime.MinValue)
               {
-                minFrom = dateTime;
+                minFrom = from;
               }
-              if (dateTime2 > maxTo)
+              if (to > maxTo)
               {
-                maxTo = dateTime2;
+                maxTo = to;
               }
             }
           }
@@ -467,37 +467,37 @@ namespace eTuber
 
       if (node != null)
       {
-        XmlNodeList xmlNodeList = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "SingleEvents/" + _prefix + "Event", _manager);
-        foreach (XmlNode xmlNode in xmlNodeList)
+        XmlNodeList eventNodes = xmlDoc.SelectNodes("NewDataSet/" + _prefix + "SingleEvents/" + _prefix + "Event", _manager);
+        foreach (XmlNode eventNode in eventNodes)
         {
-          if (xmlNode.Attributes["index"] != null && xmlNode.Attributes["index"].Value.Length > 0 && xmlNode.Attributes["timestamp"] != null && xmlNode.Attributes["timestamp"].Value.Length > 0)
+          if (eventNode.Attributes["index"] != null && eventNode.Attributes["index"].Value.Length > 0 && eventNode.Attributes["timestamp"] != null && eventNode.Attributes["timestamp"].Value.Length > 0)
           {
-            ushort num = 0;
-            DateTime dateTime = DateTime.MinValue;
+            ushort index = 0;
+            DateTime timestamp = DateTime.MinValue;
             try
             {
-              num = ushort.Parse(xmlNode.Attributes["index"].Value);
+              index = ushort.Parse(eventNode.Attributes["index"].Value);
             }
             catch (Exception)
             {
             }
             try
             {
-              dateTime = DateTime.Parse(xmlNode.Attributes["timestamp"].Value);
+              timestamp = DateTime.Parse(eventNode.Attributes["timestamp"].Value);
             }
             catch (Exception)
             {
             }
-            if (num > 0 && dateTime != DateTime.MinValue)
+            if (index > 0 && timestamp != DateTime.MinValue)
             {
-              singleEvents.Add(num, new SingleEvent(num, true, dateTime));
-              if (dateTime < minFrom || minFrom == DateTime.MinValue)
+              singleEvents.Add(index, new SingleEvent(index, true, timestamp));
+              if (timestamp < minFrom || minFrom == DateTime.MinValue)
               {
-                minFrom = dateTime;
+                minFrom = timestamp;
               }
-              if (dateTime > maxTo)
+              if (timestamp > maxTo)
               {
-                maxTo = dateTime;
+                maxTo = timestamp;
               }
             }
           }
