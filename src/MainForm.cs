@@ -731,7 +731,7 @@ namespace eTuber
             }));
             ControlStateManager.AddTransition("OUTMeas", new MethodInvoker(delegate()
             {
-                // Selecting page 0 also raises SelectedIndexChanged, which for a Type 3 logger
+                // Selecting page 0 also raises SelectedIndexChanged, which for an iWrap logger
                 // stops the RSSI and online polling.
                 _tabCtrlMain.SelectedIndex = 0;
             }));
@@ -1253,14 +1253,14 @@ namespace eTuber
         private void OnClickView(object sender, System.EventArgs e)
         {
             SetState(String.Empty, Color.Black);
-            // View cycles through the tab pages. Loggers of Type 3 use all pages; for any other
+            // View cycles through the tab pages. iWrap loggers use all pages; for any other
             // logger the last reachable page is TabCount - 3, which is page 2 when there are five
             // pages. From the last reachable page, or with no logger selected, it wraps to 0.
-            // Example: five pages, a non-Type-3 logger on index 2 goes to 0, while a Type 3 logger
+            // Example: five pages, a logger of another type on index 2 goes to 0, while an iWrap logger
             // on index 3 goes to 4.
             if ((CurrentlySelectedLogger == null) || (
-                (CurrentlySelectedLogger.Type != 3) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 3))
-                || ((CurrentlySelectedLogger.Type == 3) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 1)))
+                (CurrentlySelectedLogger.Type != (int)DeviceCommunicationType.COMMTYPE_IWRAP) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 3))
+                || ((CurrentlySelectedLogger.Type == (int)DeviceCommunicationType.COMMTYPE_IWRAP) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 1)))
             {
                 _tabCtrlMain.SelectedIndex = 0;
             }
@@ -1456,10 +1456,10 @@ namespace eTuber
         private void OnSelectedIndexChanged(object sender, EventArgs e)
         {
             if ((CurrentlySelectedLogger != null) &&
-                (CurrentlySelectedLogger.Type == 3))
+                (CurrentlySelectedLogger.Type == (int)DeviceCommunicationType.COMMTYPE_IWRAP))
             {
 
-                // RSSI and online polling run only for Type 3 loggers. They start when page 3 or 4
+                // RSSI and online polling run only for iWrap loggers. They start when page 3 or 4
                 // is selected and stop only when page 0 is selected; pages 1 and 2 leave them as
                 // they are.
                 switch (_tabCtrlMain.SelectedIndex)
@@ -1604,19 +1604,19 @@ namespace eTuber
                 // neither is the user warned that a different device answered.
                 if (this.CurrentlySelectedLogger.Serial != args._serial && this.CurrentlySelectedLogger.DeviceName != args._serial)
                 {
-                    SetState(String.Format(LocalizationManager.GetString("CommSerialDeviceChanged", ResourceKey), args._serial), Color.Gold, 2);
+                    SetState(String.Format(LocalizationManager.GetString("CommSerialDeviceChanged", ResourceKey), args._serial), Color.Gold, (ushort)StatusLogWriter.LogState.Okay);
                     MessageBox.Show(String.Format(LocalizationManager.GetString("CommSerialDeviceChanged", ResourceKey), args._serial),
                                     LocalizationManager.GetString("CommSerialDeviceChangedCaption", ResourceKey),
                                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 else
                 {
-                    SetState(LocalizationManager.GetString("CommSerialSuccess", ResourceKey), Color.Black, 2);
+                    SetState(LocalizationManager.GetString("CommSerialSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
                 }
             }
             else
             {
-                SetState(LocalizationManager.GetString("CommSerialError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommSerialError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
         }
 
@@ -1634,7 +1634,7 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("LoggerSelectionSequenceError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("LoggerSelectionSequenceError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
                 CurrentlySelectedLogger = null;
             }
             
@@ -1661,12 +1661,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommTestOutputError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommTestOutputError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommTestOutputSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommTestOutputSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
         }
 
@@ -1681,12 +1681,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommOperationModeError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommOperationModeError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommOperationModeSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommOperationModeSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
                 _crntState.StorageState = (float)(args.StorageInUse);
 
                 // setting force delete properties
@@ -1748,12 +1748,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommAkkuLevelError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommAkkuLevelError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommAkkuLevelSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommAkkuLevelSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
                 _crntState.BatteryState = (float)(args.Level);
             }
         }
@@ -1897,9 +1897,9 @@ namespace eTuber
                 
             // A timeout passes logger state 0 and every other outcome passes 2, the same pair the
             // other callbacks use for error and success. This overload needs a selected logger.
-            SetState(stateInfo, stateColor, (UInt16)(args.Timeout ? 0 : 2));
+            SetState(stateInfo, stateColor, args.Timeout ? (ushort)StatusLogWriter.LogState.Error : (ushort)StatusLogWriter.LogState.Okay);
             UpdateStatusBar(false);
-            _loggerGraphic.SetCommunicationControlsState = 1;
+            _loggerGraphic.SetCommunicationControlsState = (int)CommunicationState.CommunicationStoped;
         }
 
         /// <summary>
@@ -1915,7 +1915,7 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommStartSequenceError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommStartSequenceError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
                 RunMeasCountdown = false;
 
                 // Reset Button state
@@ -1951,12 +1951,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommFreetextCommandError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommFreetextCommandError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(String.Format(LocalizationManager.GetString("CommFreetextCommandSuccess", ResourceKey), args.Response), Color.Black, 2);
+                SetState(String.Format(LocalizationManager.GetString("CommFreetextCommandSuccess", ResourceKey), args.Response), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
         }
         /// <summary>
@@ -1970,7 +1970,7 @@ namespace eTuber
             if (args.Result)
             {
                 // success
-                SetState(LocalizationManager.GetString("CommDeleteDataSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommDeleteDataSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
             else
             {
@@ -1978,7 +1978,7 @@ namespace eTuber
                 SetState( args._passwordValid ? 
                     LocalizationManager.GetString("CommDeleteDataError", ResourceKey) :
                     LocalizationManager.GetString("CommDeleteDataPasswordInvalid", ResourceKey), Color.Red, 
-                    (UInt16)(args._passwordValid ? 2 : 0));
+                    args._passwordValid ? (ushort)StatusLogWriter.LogState.Okay : (ushort)StatusLogWriter.LogState.Error);
             }
         }
 
@@ -1993,12 +1993,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommDateTimeError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommDateTimeError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommDateTimeSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommDateTimeSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
                 // A successful time set removes the forced sync from the start form.
                 _startMeasForm.ForceDateTimeSync = false;
             }
@@ -2015,12 +2015,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommThresholdForSavingError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommThresholdForSavingError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommThresholdForSavingSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommThresholdForSavingSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
         }
         
@@ -2035,12 +2035,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommVibrationThresholdError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommVibrationThresholdError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommVibrationThresholdSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommVibrationThresholdSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
         }
         
@@ -2055,7 +2055,7 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommStartMeasurementError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommStartMeasurementError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
@@ -2120,12 +2120,12 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                SetState(LocalizationManager.GetString("CommStopMeasurementError", ResourceKey), Color.Red, 0);
+                SetState(LocalizationManager.GetString("CommStopMeasurementError", ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
                 // success
-                SetState(LocalizationManager.GetString("CommStopMeasurementSuccess", ResourceKey), Color.Black, 2);
+                SetState(LocalizationManager.GetString("CommStopMeasurementSuccess", ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
         }
 
@@ -2251,7 +2251,7 @@ namespace eTuber
         {
             // Both this overload and the next dereference CurrentlySelectedLogger; call them only
             // while a logger is selected.
-            this.CurrentlySelectedLogger.Connectivity = (ushort)loggerState;
+            this.CurrentlySelectedLogger.Connectivity = loggerState;
             _crntState.SetCurrentStates(stateInfo, stateInfoClr, batteryState, storageState, loggerState);
             _loggerListForm.UpdateLoggerStates(this.CurrentlySelectedLogger.DeviceName, this.CurrentlySelectedLogger.Type, loggerState);
         }
@@ -2446,9 +2446,9 @@ namespace eTuber
                                                 _devComHandler.CurrentlySelectedLogger.DeviceName);
 
                         _grpBoxStatus.Text = _devComHandler.CurrentlySelectedLogger.DeviceName;
-                        // For Type 0 loggers the configured vibration threshold is appended to the
+                        // For Bluetooth loggers the configured vibration threshold is appended to the
                         // status box title; a value of -1 leaves it off.
-                        if (_devComHandler.CurrentlySelectedLogger.Type == 0)
+                        if (_devComHandler.CurrentlySelectedLogger.Type == (int)DeviceCommunicationType.COMMTYPE_BTPORT)
                         {
                             eTuber.Configuration.BluetoothConfiguration configSection = ConfigManager.GetSection<eTuber.Configuration.BluetoothConfiguration>("Bluetooth");
                             if (configSection.VibrationThreshold != -1)

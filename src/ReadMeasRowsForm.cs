@@ -129,7 +129,7 @@ namespace eTuber
             if (args.Timeout || !args.Result)
             {
                 // error
-                mainForm.SetState(LocalizationManager.GetString("CommMeasurementSeriesListError", mainForm.ResourceKey), Color.Red, 0);
+                mainForm.SetState(LocalizationManager.GetString("CommMeasurementSeriesListError", mainForm.ResourceKey), Color.Red, (ushort)StatusLogWriter.LogState.Error);
             }
             else
             {
@@ -146,7 +146,7 @@ namespace eTuber
                 {
                     _listViewRows.Items[_listViewRows.Items.Count - 1].Selected = true;
                 }
-                mainForm.SetState(LocalizationManager.GetString("CommMeasurementSeriesListSuccess", mainForm.ResourceKey), Color.Black, 2);
+                mainForm.SetState(LocalizationManager.GetString("CommMeasurementSeriesListSuccess", mainForm.ResourceKey), Color.Black, (ushort)StatusLogWriter.LogState.Okay);
             }
 
             ControlStateManager.SetState("OUTReadDevInf");
