@@ -147,10 +147,9 @@ namespace eTuber
             //
             // Restore window bounds from configuration
             //
-            eTuber.Configuration.MainFormConfiguration configSection = null;
             // The bounds are applied after InitializeComponent, because the designer's ClientSize
             // would otherwise override them. OnFormClosed writes them back.
-            configSection = ConfigManager.GetSection<eTuber.Configuration.MainFormConfiguration>("MainForm");
+            eTuber.Configuration.MainFormConfiguration configSection = ConfigManager.GetSection<eTuber.Configuration.MainFormConfiguration>("MainForm");
             this.Bounds = configSection.WindowBounds;
 
             // info panel reset
@@ -1032,8 +1031,7 @@ namespace eTuber
         private void OnFormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
             // store window bounds; a minimized or maximized window stores its normal bounds
-            eTuber.Configuration.MainFormConfiguration configSection = null;
-            configSection = ConfigManager.GetSection<eTuber.Configuration.MainFormConfiguration>("MainForm");
+            eTuber.Configuration.MainFormConfiguration configSection = ConfigManager.GetSection<eTuber.Configuration.MainFormConfiguration>("MainForm");
             configSection.WindowBounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
             // write back to file
             ConfigManager.Save();
@@ -1362,8 +1360,7 @@ namespace eTuber
                                                     lTimestampMeasurementSerie = lFrom;
                                                 }
                                                 bool toManyData = false;
-                                                List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType> graphTypes;
-                                                graphTypes = new List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType>();
+                                                List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType> graphTypes = new List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType>();
                                                 graphTypes.Add(Dorbevel.Logger.Objects.MeasurementChannel.GraphType.Expansion);
                                                 // Clearing first means only the opened series is
                                                 // held afterwards.
@@ -1376,13 +1373,13 @@ namespace eTuber
                                                 // blanks the battery and storage displays.
                                                 CurrentlySelectedLogger = fileLogger;
 
-                                                eTuber.Configuration.LoggerDataConfiguration storageInfoConfig = ConfigManager.GetSection<eTuber.Configuration.LoggerDataConfiguration>("LoggerData");
-                                                if (DeviceDataManager.LatestStatistics.ContainsKey((UInt16)storageInfoConfig.ColumnForStatisticalInfo))
+                                                eTuber.Configuration.LoggerDataConfiguration loggerDataConfigSection = ConfigManager.GetSection<eTuber.Configuration.LoggerDataConfiguration>("LoggerData");
+                                                if (DeviceDataManager.LatestStatistics.ContainsKey((UInt16)loggerDataConfigSection.ColumnForStatisticalInfo))
                                                 {
                                                     SetState(String.Format(LocalizationManager.GetString("ViewStatisticalInfoFormat", ResourceKey),
-                                                                            DeviceDataManager.LatestStatistics[(UInt16)storageInfoConfig.ColumnForStatisticalInfo].CountOfMeasurements,
-                                                                            DeviceDataManager.LatestStatistics[(UInt16)storageInfoConfig.ColumnForStatisticalInfo].MaxMeasurement,
-                                                                            DeviceDataManager.LatestStatistics[(UInt16)storageInfoConfig.ColumnForStatisticalInfo].ArithmeticMean
+                                                                            DeviceDataManager.LatestStatistics[(UInt16)loggerDataConfigSection.ColumnForStatisticalInfo].CountOfMeasurements,
+                                                                            DeviceDataManager.LatestStatistics[(UInt16)loggerDataConfigSection.ColumnForStatisticalInfo].MaxMeasurement,
+                                                                            DeviceDataManager.LatestStatistics[(UInt16)loggerDataConfigSection.ColumnForStatisticalInfo].ArithmeticMean
                                                                             ), Color.Green);
                                                 }
                                                 else
@@ -1408,17 +1405,16 @@ namespace eTuber
                                         lData = csvConv.ToDataTable();
                                         lFrom = csvConv.From;
                                         lTo = csvConv.To;
-                                        bool toManyData2 = false;
-                                        List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType> graphTypes2;
-                                        graphTypes2 = new List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType>();
-                                        graphTypes2.Add(Dorbevel.Logger.Objects.MeasurementChannel.GraphType.Expansion);
+                                        bool csvToManyData = false;
+                                        List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType> csvGraphTypes = new List<Dorbevel.Logger.Objects.MeasurementChannel.GraphType>();
+                                        csvGraphTypes.Add(Dorbevel.Logger.Objects.MeasurementChannel.GraphType.Expansion);
                                         DeviceDataManager.Clear();
                                         DeviceDataManager.AddReplaceData(Dorbevel.Logger.Objects.DeviceData.DeviceDataType.File,
                                                                             LocalizationManager.GetString("UnknownLoggerName", ResourceKey),
                                                                             String.Format(LocalizationManager.GetString("DeviceListHandlerFileIdentifier", ResourceKey),
                                                                             lFrom.ToString(LocalizationManager.GetString("DateTimeFormat", ResourceKey)),
                                                                             lTo.ToString(LocalizationManager.GetString("DateTimeFormat", ResourceKey))),
-                                                                            true, lData, lFrom, lTo, graphTypes2, ref toManyData2);
+                                                                            true, lData, lFrom, lTo, csvGraphTypes, ref csvToManyData);
 
                                         CurrentlySelectedLogger = new Dorbevel.Logger.Communication.FileLogger(lDialog.FileName);
                                         break;
@@ -2320,7 +2316,7 @@ namespace eTuber
 
         #endregion
 
-        #region IAppData Members
+        #region IAppInfo Members
 
         /// <summary>
         /// Member for showing the com processes
@@ -2406,9 +2402,6 @@ namespace eTuber
             set
             {
                 _btnSelect.Tag = value;
-                if ((bool)_btnSelect.Tag)
-                {
-                }
             }
         }
 
