@@ -495,9 +495,9 @@ namespace eTuber
             {
                 // The returned value is the channel's new enabled state. It is passed on so the
                 // curve's visibility follows the stored flag rather than being toggled separately.
-                bool flag = DeviceDataManager.InvertChannelEnabled(deviceIdentifier, dataIdentifier, channelIdentifier);
+                bool enabled = DeviceDataManager.InvertChannelEnabled(deviceIdentifier, dataIdentifier, channelIdentifier);
                 // The whole unsplit tag string is passed here, not the three extracted parts.
-                _staticDataGraphCtrlHandler.SetGraphVisibility(taggedParams, flag);
+                _staticDataGraphCtrlHandler.SetGraphVisibility(taggedParams, enabled);
             }
         }
 

@@ -44,7 +44,7 @@ namespace eTuber
         {
             if ((!String.IsNullOrEmpty(graphName)) && (colorGraph != Color.Empty))
             {
-                Color smallerColorGraph = GetDarkColor(colorGraph);
+                Color darkColorGraph = GetDarkColor(colorGraph);
                 LineItem myCurve = _graphCtrl.GraphPane.AddCurve(graphName, listOfChData, colorGraph);
                 myCurve.Line.Width = 2;
                 myCurve.Line.IsAntiAlias = true;
@@ -52,8 +52,8 @@ namespace eTuber
                 myCurve.IsVisible = enabled;
                 // Symbols use a darker shade of the line color so single samples stand out on the
                 // line.
-                myCurve.Symbol = new Symbol(SymbolType.Square, smallerColorGraph);
-                myCurve.Symbol.Fill = new Fill(smallerColorGraph);
+                myCurve.Symbol = new Symbol(SymbolType.Square, darkColorGraph);
+                myCurve.Symbol.Fill = new Fill(darkColorGraph);
                 myCurve.Symbol.Size = 2;
                 // The tag is "device,data,name". SetGraphVisibility finds curves by this exact
                 // string, so the two formats must stay identical.
@@ -88,10 +88,10 @@ namespace eTuber
             {
                 // The fill is a translucent copy of the event color, with alpha 70, so the curves
                 // behind it stay visible.
-                Color smallerColor = GetAlphaColor(color, 70);
+                Color fillColor = GetAlphaColor(color, 70);
                 BoxObj box = new BoxObj(x, y, width, height, Color.Empty, color);
                 box.Location.CoordinateFrame = CoordType.AxisXYScale;
-                box.Fill = new Fill(smallerColor);
+                box.Fill = new Fill(fillColor);
                 box.IsClippedToChartRect = true;
                 box.Location.AlignH = AlignH.Left;
                 box.Location.AlignV = AlignV.Top;
@@ -321,7 +321,7 @@ namespace eTuber
                 //recalculate timestamp to get the difference between start and every timestamp
                 if (_recalculateTimestampsToAbsoluteTime)
                 {
-                    DateTime rerefDT = DateTime.MinValue;
+                    DateTime referenceTimestamp = DateTime.MinValue;
                     foreach (DataRow dr in selectedItems)
                     {
                         // A row without a timestamp has no place on the time axis.
@@ -331,13 +331,13 @@ namespace eTuber
                         // The first selected row sets the reference, so the ordering of
                         // selectedItems decides where zero lies. With a date range the rows are
                         // sorted by Columns[1]. Without one they come in table order.
-                        if (rerefDT == DateTime.MinValue)
-                            rerefDT = Convert.ToDateTime(dr[4]);
+                        if (referenceTimestamp == DateTime.MinValue)
+                            referenceTimestamp = Convert.ToDateTime(dr[4]);
 
                         // Each point's X becomes the time elapsed since the first selected row,
                         // stored as a DateTime counted from DateTime.MinValue. Rows 10:00:00 and
                         // 10:05:30 give 00:00:00 and 00:05:30 on day one of year 1.
-                        DateTime newDT = new DateTime(Convert.ToDateTime(dr[4]).Ticks - rerefDT.Ticks);
+                        DateTime elapsed = new DateTime(Convert.ToDateTime(dr[4]).Ticks - referenceTimestamp.Ticks);
 
                         for (int j = 0; j < valueColumns; ++j)
                         {
@@ -345,7 +345,7 @@ namespace eTuber
                             // be shorter than the row count. Non-null cells must hold doubles for
                             // the cast to succeed.
                             if (!dr[5 + j].Equals(DBNull.Value))
-                                listOfChData[j].Add(new PointPair(newDT.ToOADate(), (double)dr[5 + j]));
+                                listOfChData[j].Add(new PointPair(elapsed.ToOADate(), (double)dr[5 + j]));
                         }
                     }
                 }
@@ -401,7 +401,7 @@ namespace eTuber
                 {
                     // Same top-aligned layout as above, spanning from this value down to 0 over
                     // the full event period.
-                    AddBox(deviceNameDataPair.Key, idPeriodEventPair.Key.ToString(), idPeriodEventPair.Value.From.ToOADate(), (double)65535, idPeriodEventPair.Value.To.ToOADate() - idPeriodEventPair.Value.From.ToOADate(), (double)65535, idPeriodEventPair.Value.EventColor, true);
+                    AddBox(deviceNameDataPair.Key, idPeriodEventPair.Key.ToString(), idPeriodEventPair.Value.From.ToOADate(), 65535, idPeriodEventPair.Value.To.ToOADate() - idPeriodEventPair.Value.From.ToOADate(), 65535, idPeriodEventPair.Value.EventColor, true);
                 }
             }
 
