@@ -214,9 +214,7 @@ namespace eTuber
                 // AddOnce returns false for a logger that is already in the list, so each logger
                 // gets only one row. The list view is only touched through BeginInvoke, so this
                 // handler may run on a thread other than the UI thread.
-                bool fAdd = (Owner as MainForm).Loggers.AddOnce(args.Logger);
-
-                if (fAdd)
+                if ((Owner as MainForm).Loggers.AddOnce(args.Logger))
                 {
                     MethodInvoker invoker = () =>
                     {
@@ -243,21 +241,20 @@ namespace eTuber
 
                 // Only columns with a Tag add a LoggerName cell. The column built in AdaptListView
                 // has none, so each row holds just DeviceName.
-                for (int columCount = 0; columCount < _listViewLoggers.Columns.Count; columCount++)
+                for (int columnIndex = 0; columnIndex < _listViewLoggers.Columns.Count; columnIndex++)
                 {
-                    if (_listViewLoggers.Columns[columCount].Tag != null)
+                    if (_listViewLoggers.Columns[columnIndex].Tag != null)
                     {
                         topRow.Add(logger.LoggerName);
                     }
                 }
 
-                ListViewItem lvi;
                 // The image index is connectivity * 5 + type, so the image list must hold five
                 // images per connectivity state, in the order added in OnLoad. For example,
                 // connectivity 1 and type 2 give 1 * 5 + 2 = 7, the eighth image,
                 // ThesyconLoggerConnectableUnknown. A type outside 0..4 lands on the image of
                 // another state.
-                lvi = _listViewLoggers.Items.Add(new ListViewItem(
+                ListViewItem lvi = _listViewLoggers.Items.Add(new ListViewItem(
                     topRow.ToArray(),
                     (int)logger.Connectivity * 5 + logger.Type,
                     Color.Black,

@@ -119,7 +119,7 @@ namespace eTuber
 
                     // create the columns from the table
                     foreach (DataGridViewColumn column in this._dataGrid.Columns)
-                        selectionTable.Columns.Add(new DataColumn(column.HeaderText.ToString(), column.ValueType));
+                        selectionTable.Columns.Add(new DataColumn(column.HeaderText, column.ValueType));
 
                     // fill the table with selected rows
                     foreach (DataGridViewRow selectedRow in this._dataGrid.SelectedRows)
@@ -131,14 +131,14 @@ namespace eTuber
                             DataRow newRow = selectionTable.NewRow();
 
                             // fill the columns
-                            int valueCount = 0;
+                            int cellIndex = 0;
                             foreach (DataGridViewColumn column in this._dataGrid.Columns)
                             {
                                 // Every column, including the hidden ones, is written with its
                                 // typed value, so an empty cell stays empty. Cells are matched to
                                 // columns by position.
-                                newRow[column.HeaderText.ToString()] = selectedRow.Cells[valueCount].Value;
-                                valueCount++;
+                                newRow[column.HeaderText] = selectedRow.Cells[cellIndex].Value;
+                                cellIndex++;
                             }
 
                             // add the created row to the table
@@ -248,11 +248,11 @@ namespace eTuber
         {
             // Grid columns are built one-to-one from the source columns, so the ItemArray of a
             // source row fits the grid by position.
-            for (int columnCount = 0; columnCount < DeviceDataManager.LatestData.Columns.Count; columnCount++)
+            for (int columnIndex = 0; columnIndex < DeviceDataManager.LatestData.Columns.Count; columnIndex++)
             {
                 DataGridViewColumn column;
 
-                switch (columnCount)
+                switch (columnIndex)
                 {
                     // add the additional event icons to the 'event id' column
                     case 0:
@@ -282,11 +282,11 @@ namespace eTuber
                 }
 
                 // set all relevant data
-                column.DataPropertyName = column.Name = column.HeaderText = DeviceDataManager.LatestData.Columns[columnCount].ColumnName;
+                column.DataPropertyName = column.Name = column.HeaderText = DeviceDataManager.LatestData.Columns[columnIndex].ColumnName;
                 column.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
                 column.Resizable = DataGridViewTriState.True;
                 // LocalizeTimestampColumns finds the DateTime columns through this ValueType.
-                column.ValueType = DeviceDataManager.LatestData.Columns[columnCount].DataType;
+                column.ValueType = DeviceDataManager.LatestData.Columns[columnIndex].DataType;
 
                 this._dataGrid.Columns.Add(column);
             }
@@ -311,7 +311,7 @@ namespace eTuber
             periodEventEnumerator.MoveNext();
             Dictionary<ushort, SingleEvent>.Enumerator singleEventEnumerator = DeviceDataManager.LatestSingleEvents.GetEnumerator();
             singleEventEnumerator.MoveNext();
-            // set a new standardRowColor for data rows
+            // set the standard row color for data rows
             Color rowColor = Color.White;
 
             foreach (KeyValuePair<DateTime, TuberLogTimestampIdentifier> timestampPair in timestampTable)
@@ -387,17 +387,17 @@ namespace eTuber
             DataGridViewRow row = new DataGridViewRow();
             // initialize the cells
             DataGridViewCell[] cells = new DataGridViewCell[DeviceDataManager.LatestData.Columns.Count];
-            int cellCount;
+            int cellIndex;
             // Column 0 needs the text-and-image cell type so that an icon can be shown; every cell
             // gets the current tint.
-            for (cellCount = 0; cellCount < DeviceDataManager.LatestData.Columns.Count; cellCount++)
+            for (cellIndex = 0; cellIndex < DeviceDataManager.LatestData.Columns.Count; cellIndex++)
             {
-                if (cellCount == 0)
-                    cells[cellCount] = new DataGridViewTextAndImageCell();
+                if (cellIndex == 0)
+                    cells[cellIndex] = new DataGridViewTextAndImageCell();
                 else
-                    cells[cellCount] = new DataGridViewTextBoxCell();
+                    cells[cellIndex] = new DataGridViewTextBoxCell();
 
-                cells[cellCount].Style.BackColor = backColor;
+                cells[cellIndex].Style.BackColor = backColor;
             }
 
             cells[0].Value = index;     // event id
@@ -487,16 +487,13 @@ namespace eTuber
         /// <param name="timestamps">The timestamps.</param>
         private void MergeRows(List<KeyValuePair<DateTime, TuberLogTimestampIdentifier>> timestamps)
         {
-            DateTime pairTimestamp;
-
             foreach (DataRow row in DeviceDataManager.LatestData.Rows)
             {
                 // Only rows with a timestamp get an entry, so the number of DataRow entries can be
                 // less than the number of rows.
                 if (row[4] != DBNull.Value)
                 {
-                    pairTimestamp = Convert.ToDateTime(row[4]);
-                    timestamps.Add(new KeyValuePair<DateTime, TuberLogTimestampIdentifier>(pairTimestamp, TuberLogTimestampIdentifier.DataRow));
+                    timestamps.Add(new KeyValuePair<DateTime, TuberLogTimestampIdentifier>(Convert.ToDateTime(row[4]), TuberLogTimestampIdentifier.DataRow));
                 }
             }
         }
