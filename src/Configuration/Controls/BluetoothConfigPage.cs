@@ -79,13 +79,13 @@ namespace eTuber.Configuration.Controls
 
         private void RefreshRadios()
         {
-            string text = _cmbBxRadioName.Text;
+            string typedName = _cmbBxRadioName.Text;
             _cmbBxRadioName.Items.Clear();
             foreach (string radioName in BTRadioManager.Instance.RadioNames)
             {
                 _cmbBxRadioName.Items.Add(radioName);
             }
-            _cmbBxRadioName.Text = text;
+            _cmbBxRadioName.Text = typedName;
         }
 
         private void OnClickRefreshRadios(object sender, EventArgs e)
