@@ -51,31 +51,15 @@ namespace Dorbevel.Logger.Communication
         /// <summary>
         /// true when this command should stop.
         /// </summary>
-        protected bool ShouldAbort()
+        protected internal bool ShouldAbort()
         {
             return Aborted || (AbortCheck != null && AbortCheck()) || (ParentAbort != null && ParentAbort());
         }
 
         /// <summary>
-        /// true when this command should stop (for the work delegates).
-        /// </summary>
-        internal bool IsAborting()
-        {
-            return ShouldAbort();
-        }
-
-        /// <summary>
-        /// Sleeps; false when aborted (for the work delegates).
-        /// </summary>
-        internal bool WaitSlice(int ms)
-        {
-            return Wait(ms);
-        }
-
-        /// <summary>
         /// Sleeps in slices; false when aborted meanwhile.
         /// </summary>
-        protected bool Wait(int ms)
+        protected internal bool Wait(int ms)
         {
             int waited = 0;
             while (waited < ms)
@@ -175,7 +159,7 @@ namespace Dorbevel.Logger.Communication
                     {
                         progress(c, new ProgressInfoEventArgs(string.Format(CultureInfo.InvariantCulture, "Deleting block {0} of {1}", i, n), i, n));
                     }
-                }, c.IsAborting, out valid);
+                }, c.ShouldAbort, out valid);
                 a._passwordValid = valid;
             }, delegate(object s, DeleteDataResponseArgs a) { if (handler != null) handler(s, a); });
         }
@@ -201,8 +185,7 @@ namespace Dorbevel.Logger.Communication
         public QueuedWorkerItem CreateCmdETStartMeasurement(ETStartMeasurementResponseHandler handler, ETOnlineResponseHandler online, ETOnlineFinishedResponseHandler onlineFinished,
             DoActionAbortCallback abort, bool b, TimeSpan duration, string comment, string deviceName, bool onlineEnabled, TimeSpan requestInterval)
         {
-            Cmd<ETStartMeasurementResponseArgs> cmd = null;
-            cmd = new Cmd<ETStartMeasurementResponseArgs>(_logger, "Starting measurement", delegate(SimulatedDevice d, ETStartMeasurementResponseArgs a, LoggerCommand c)
+            Cmd<ETStartMeasurementResponseArgs> cmd = new Cmd<ETStartMeasurementResponseArgs>(_logger, "Starting measurement", delegate(SimulatedDevice d, ETStartMeasurementResponseArgs a, LoggerCommand c)
             {
                 a.DeviceName = deviceName;
                 SimulatedSeries series = d.StartMeasurement(duration, comment ?? string.Empty);
@@ -371,7 +354,7 @@ namespace Dorbevel.Logger.Communication
                     {
                         progress(c, new ProgressInfoEventArgs(string.Format(CultureInfo.InvariantCulture, "Reading rows {0} of {1}", i, rows.Count), i, rows.Count));
                     }
-                    if (!c.WaitSlice(ReadBlockMs))
+                    if (!c.Wait(ReadBlockMs))
                     {
                         a.Aborted = true;
                         a.Result = false;

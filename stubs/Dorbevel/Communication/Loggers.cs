@@ -361,7 +361,7 @@ namespace Dorbevel.Logger.Communication
             : base(DeviceCommunicationType.COMMTYPE_COM)
         {
             FilePath = filePath ?? string.Empty;
-            DeviceName = System.IO.Path.GetFileName(LoggerPathHelper(FilePath));
+            DeviceName = System.IO.Path.GetFileName(Dorbevel.Logger.Objects.LoggerXmlManager<BasicLogger>.LocalPath(FilePath));
         }
 
         /// <summary>Full path of the file.</summary>
@@ -376,11 +376,6 @@ namespace Dorbevel.Logger.Communication
         internal override SimulatedDevice FindDevice()
         {
             return null;
-        }
-
-        private static string LoggerPathHelper(string path)
-        {
-            return Dorbevel.Logger.Objects.LoggerXmlManager<BasicLogger>.LocalPath(path);
         }
     }
 }

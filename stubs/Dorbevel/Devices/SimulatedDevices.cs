@@ -355,7 +355,7 @@ namespace Dorbevel.Logger.Communication.Devices
             RssiMean = DeviceRegistry.Double(e, "rssi", -60);
             Param = DeviceRegistry.Double(e, "param", 50);
             VibrationThreshold = -1;
-            TestOutput = 1;
+            TestOutput = (int)TestOutputMode.On;
             foreach (XmlElement s in e.SelectNodes("Series"))
             {
                 _series.Add(new SimulatedSeries(s.GetAttribute("name"),
@@ -554,7 +554,7 @@ namespace Dorbevel.Logger.Communication.Devices
         }
 
         /// <summary>
-        /// Present load (running measurement's generator, else the idle load of the hook).
+        /// Present load (running measurement's generator, else 0).
         /// </summary>
         public double OnlineValue
         {

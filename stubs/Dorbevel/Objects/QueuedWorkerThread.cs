@@ -26,14 +26,6 @@ namespace Dorbevel.Logger.Objects
         }
 
         /// <summary>
-        /// Creates a report.
-        /// </summary>
-        public ThreadStateInfoArgs(WorkerState state)
-            : this(state, true)
-        {
-        }
-
-        /// <summary>
         /// Creates a report; changed is false when an unchanged state is reported again.
         /// </summary>
         public ThreadStateInfoArgs(WorkerState state, bool changed)

@@ -15,33 +15,6 @@ namespace Dorbevel.Logger.Objects
         private readonly List<T> _list = new List<T>();
 
         /// <summary>
-        /// Count of items.
-        /// </summary>
-        public int Count
-        {
-            get { lock (_lock) { return _list.Count; } }
-        }
-
-        /// <summary>
-        /// Item at an index.
-        /// </summary>
-        public T this[int index]
-        {
-            get { lock (_lock) { return _list[index]; } }
-        }
-
-        /// <summary>
-        /// Adds an item.
-        /// </summary>
-        public void Add(T item)
-        {
-            lock (_lock)
-            {
-                _list.Add(item);
-            }
-        }
-
-        /// <summary>
         /// Adds the item unless an equal one is already there.
         /// </summary>
         /// <returns>true when added</returns>
@@ -55,17 +28,6 @@ namespace Dorbevel.Logger.Objects
                 }
                 _list.Add(item);
                 return true;
-            }
-        }
-
-        /// <summary>
-        /// Removes an item (equal by Equals).
-        /// </summary>
-        public bool Remove(T item)
-        {
-            lock (_lock)
-            {
-                return _list.Remove(item);
             }
         }
 
