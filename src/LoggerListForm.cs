@@ -189,8 +189,7 @@ namespace eTuber
             // scratch here.
             _listViewLoggers.Clear();
 
-            ColumnHeader col;
-            col = new ColumnHeader();
+            ColumnHeader col = new ColumnHeader();
             col.TextAlign = HorizontalAlignment.Left;
             col.Text = LocalizationManager.GetString("LoggerListColName", (Owner as IAppInfo).ResourceKey);
             _listViewLoggers.Columns.Add(col);

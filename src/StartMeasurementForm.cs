@@ -15,7 +15,7 @@ namespace eTuber
         #region Constants
 
         /// <summary>
-        /// Bit positions within _startingMode (1, 2, 4, 8). Each has one property that reads and
+        /// Bit flags within _startingMode (1, 2, 4, 8). Each has one property that reads and
         /// sets it.
         /// </summary>
         private const int flagDelete = (1 << 0);
