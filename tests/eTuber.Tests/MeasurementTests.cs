@@ -11,7 +11,7 @@ using Xunit;
 namespace eTuber.Tests
 {
     /// <summary>
-    /// Issue 6: starting and stopping a measurement, iterations and time markers.
+    /// Starting and stopping a measurement, iterations and time markers.
     /// </summary>
     public class MeasurementTests
     {

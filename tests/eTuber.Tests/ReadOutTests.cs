@@ -11,7 +11,7 @@ using Xunit;
 namespace eTuber.Tests
 {
     /// <summary>
-    /// Issue 7: reading a measurement series out of the logger.
+    /// Reading a measurement series out of the logger.
     /// </summary>
     public class ReadOutTests
     {

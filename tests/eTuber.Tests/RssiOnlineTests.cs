@@ -8,7 +8,7 @@ using Xunit;
 namespace eTuber.Tests
 {
     /// <summary>
-    /// Issue 10: the RSSI and online pages of iWrap loggers.
+    /// The RSSI and online pages of iWrap loggers.
     /// </summary>
     public class RssiOnlineTests
     {

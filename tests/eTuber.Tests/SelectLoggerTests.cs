@@ -11,7 +11,7 @@ using Xunit;
 namespace eTuber.Tests
 {
     /// <summary>
-    /// Issue 5: selecting a logger (discovery, iWrap port search, pairing, device info).
+    /// Selecting a logger (discovery, iWrap port search, pairing, device info).
     /// </summary>
     public class SelectLoggerTests
     {

@@ -15,7 +15,7 @@ using ZedGraph;
 namespace eTuber.Tests
 {
     /// <summary>
-    /// Opening files and the graph, table and statistics views (issues 8 and 9), on a hand-made
+    /// Opening files and the graph, table and statistics views, on a hand-made
     /// eTuber file with two channels, an iteration and a time marker.
     /// </summary>
     public class ViewTests
