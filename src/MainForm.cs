@@ -1254,8 +1254,8 @@ namespace eTuber
             // View cycles through the tab pages. iWrap loggers use all pages; for any other
             // logger the last reachable page is TabCount - 3, which is page 2 when there are five
             // pages. From the last reachable page, or with no logger selected, it wraps to 0.
-            // Example: five pages, a logger of another type on index 2 goes to 0, while an iWrap logger
-            // on index 3 goes to 4.
+            // Example: five pages, a logger of another type on index 2 goes to 0, while an iWrap
+            // logger on index 3 goes to 4.
             if ((CurrentlySelectedLogger == null) || (
                 (CurrentlySelectedLogger.Type != (int)DeviceCommunicationType.COMMTYPE_IWRAP) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 3))
                 || ((CurrentlySelectedLogger.Type == (int)DeviceCommunicationType.COMMTYPE_IWRAP) && (_tabCtrlMain.SelectedIndex == _tabCtrlMain.TabCount - 1)))
